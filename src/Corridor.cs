@@ -600,7 +600,7 @@ public class Corridor : MonoBehaviour
         }
     }
 
-    public void LiftDoorsControll(bool state, bool isRightLift)
+    public void LiftDoorsControll(bool state, bool isRightLift = false)
     {
         if (!isRightLift)
             LiftAnimatorLeft.SetBool("IsOpened", state);

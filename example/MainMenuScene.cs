@@ -1,0 +1,9 @@
+// The scene setup: the objects, components and fields that the scene's scripts look up.
+using UnityEngine;
+
+public static class MainMenuScene
+{
+	public static void Build()
+	{
+	}
+}

@@ -1,0 +1,14 @@
+// The start: dotnet run --project example -- [SCENE]; reads the host's commands from standard input.
+using System;
+using UnityEngine;
+
+public static class Program
+{
+	public static void Main(string[] args)
+	{
+		Host.Start(args.Length > 0 ? args[0] : "MainMenu");
+		string line;
+		while (!Engine.Quit && (line = Console.ReadLine()) != null)
+			Host.Command(line);
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Holds the chosen difficulty from scene to scene.
+/// </summary>
+public static class LevelDifficultStateManager
+{
+    public static DifficultStates DifficultState = DifficultStates.two;
+}

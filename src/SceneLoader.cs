@@ -1,0 +1,62 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace OBTAVEL_Prototype
+{
+	/// <summary>
+	/// Switches scenes. Lives across scenes; the first use creates it if no scene holds one.
+	/// </summary>
+	public class SceneLoader : MonoBehaviour
+	{
+		public enum TransitionMethod
+		{
+			// The new scene replaces the old one at once.
+			Default
+		}
+
+		private static SceneLoader instance;
+
+		public static SceneLoader Instance
+		{
+			get
+			{
+				if (instance == null)
+					instance = new GameObject("SceneLoader").AddComponent<SceneLoader>();
+				return instance;
+			}
+		}
+
+		void Awake()
+		{
+			// Only the component goes, in case its object carries others.
+			if (instance != null && instance != this)
+			{
+				Destroy(this);
+				return;
+			}
+
+			instance = this;
+			DontDestroyOnLoad(gameObject);
+		}
+
+		/// <summary>
+		/// Loads the scene named after the value, after delay seconds of game time; a delay of zero
+		/// or less loads it at once.
+		/// </summary>
+		public void SwitchToScene(Scenes scene, TransitionMethod method = TransitionMethod.Default, float delay = -1)
+		{
+			if (delay > 0)
+				StartCoroutine(LoadAfter(scene.ToString(), delay));
+			else
+				SceneManager.LoadScene(scene.ToString());
+		}
+
+		IEnumerator LoadAfter(string sceneName, float delay)
+		{
+			yield return new WaitForSeconds(delay);
+
+			SceneManager.LoadScene(sceneName);
+		}
+	}
+}

@@ -1,0 +1,174 @@
+// Stand-in for Unity's Animator. An animator's clips are the host's data: the scene setup gives a clip (its length and
+// AnimationEvents) to a trigger or bool that the scripts set. Setting it plays the clip in game time: each event calls its
+// function on the Animator's GameObject at its time; the clip's StateMachineBehaviours get OnStateEnter when it starts
+// and OnStateExit when it ends or another clip takes over. A looping clip plays while its bool stays true.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class AnimationEvent
+	{
+		public string functionName;
+		public float time;
+		public string stringParameter;
+		public int intParameter;
+		public float floatParameter;
+		public AnimationEvent() { }
+		public AnimationEvent(string functionName, float time) { this.functionName = functionName; this.time = time; }
+	}
+
+	public class AnimationClip : Object
+	{
+		public float length;
+		public bool loop;
+		public AnimationEvent[] events = new AnimationEvent[0];
+		public AnimationClip() { }
+		public AnimationClip(string name, float length, params AnimationEvent[] events)
+		{
+			this.name = name;
+			this.length = length;
+			this.events = events;
+		}
+	}
+
+	public abstract class StateMachineBehaviour : ScriptableObject
+	{
+		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+	}
+
+	public struct AnimatorStateInfo
+	{
+		internal string name;
+		public float length { get; internal set; }
+		public float normalizedTime { get; internal set; }
+		public bool IsName(string n) => name == n;
+	}
+
+	public class Animator : Behaviour
+	{
+		internal static readonly List<Animator> all = new List<Animator>();
+		public float speed = 1f;
+		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		readonly Dictionary<string, int> ints = new Dictionary<string, int>();
+		Dictionary<string, (AnimationClip clip, StateMachineBehaviour[] behaviours)> clips = new Dictionary<string, (AnimationClip, StateMachineBehaviour[])>();
+		string playing;
+		float clock;
+
+		internal override Component CloneComponent()
+		{
+			var copy = new Animator { speed = speed, enabled = enabled };
+			copy.clips = clips;
+			return copy;
+		}
+
+		/// <summary>The host's data: the clip that a trigger or bool of this name plays.</summary>
+		public void AddClip(string parameter, AnimationClip clip, params StateMachineBehaviour[] behaviours)
+		{
+			clips[parameter] = (clip, behaviours);
+			if (!all.Contains(this))
+				all.Add(this);
+		}
+
+		public void SetTrigger(string name) => Begin(name);
+		public void ResetTrigger(string name) { }
+		public void SetBool(string name, bool value)
+		{
+			bools[name] = value;
+			if (value)
+				Begin(name);
+			else if (playing == name)
+				End();
+		}
+		public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
+		public void SetFloat(string name, float value) => floats[name] = value;
+		public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0;
+		public void SetInteger(string name, int value) => ints[name] = value;
+		public int GetInteger(string name) => ints.TryGetValue(name, out var v) ? v : 0;
+		public void Play(string state, int layer = -1, float normalizedTime = 0) => Begin(state);
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => Info();
+
+		AnimatorStateInfo Info()
+		{
+			if (playing == null)
+				return new AnimatorStateInfo { name = "" };
+			var clip = clips[playing].clip;
+			return new AnimatorStateInfo { name = playing, length = clip.length, normalizedTime = clip.length > 0 ? clock / clip.length : 1 };
+		}
+
+		void Begin(string name)
+		{
+			if (!clips.ContainsKey(name))
+				return;
+			if (playing != null)
+				End();
+			playing = name;
+			clock = 0;
+			foreach (var b in clips[name].behaviours)
+				b.OnStateEnter(this, Info(), 0);
+			Fire(-1, 0);
+		}
+
+		void End()
+		{
+			var info = Info();
+			var ended = clips[playing].behaviours;
+			playing = null;
+			foreach (var b in ended)
+				b.OnStateExit(this, info, 0);
+		}
+
+		void Fire(float from, float to)
+		{
+			string state = playing;
+			foreach (var e in clips[state].clip.events.Where(e => e.time > from && e.time <= to).ToList())
+			{
+				if (playing != state || !gameObject.activeInHierarchy)
+					return;
+				foreach (var b in gameObject.components.OfType<MonoBehaviour>().ToList())
+				{
+					var m = Engine.FindMethod(b.GetType(), e.functionName);
+					if (m == null)
+						continue;
+					var p = m.GetParameters();
+					object arg = p.Length == 0 ? null : p[0].ParameterType == typeof(int) ? e.intParameter
+						: p[0].ParameterType == typeof(float) ? e.floatParameter : p[0].ParameterType == typeof(string) ? e.stringParameter : (object)e;
+					Engine.Call(b, e.functionName, arg);
+				}
+			}
+		}
+
+		internal static void TickAll()
+		{
+			all.RemoveAll(a => a.destroyed);
+			foreach (var a in all.ToList())
+				if (a.playing != null && a.enabled && a.gameObject.activeInHierarchy)
+					a.Tick(Time.deltaTime * a.speed);
+		}
+
+		void Tick(float dt)
+		{
+			var clip = clips[playing].clip;
+			float from = clock;
+			clock += dt;
+			if (clock < clip.length)
+			{
+				Fire(from, clock);
+				return;
+			}
+			Fire(from, clip.length);
+			if (playing == null)
+				return;
+			if (clip.loop && GetBool(playing))
+			{
+				clock -= clip.length;
+				Fire(-1, clock);
+			}
+			else
+				End();
+		}
+	}
+}

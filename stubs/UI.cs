@@ -1,0 +1,122 @@
+// Stand-in for Unity's UI (UnityEngine.UI) and events (UnityEngine.Events): Image, Text, Button, Toggle, ScrollRect,
+// GraphicRaycaster and UnityEvent, keeping the state the scripts set and read. Nothing is drawn; the host clicks an
+// element by name (ExecuteEvents.Click), which a Button or Toggle handles as Unity's do.
+using System;
+using System.Collections.Generic;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	public class UnityEvent
+	{
+		readonly List<UnityAction> listeners = new List<UnityAction>();
+		public void AddListener(UnityAction call) => listeners.Add(call);
+		public void RemoveListener(UnityAction call) => listeners.Remove(call);
+		public void RemoveAllListeners() => listeners.Clear();
+		public void Invoke()
+		{
+			foreach (var l in listeners.ToArray())
+				l();
+		}
+	}
+
+	public class UnityEvent<T0>
+	{
+		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+		public void AddListener(UnityAction<T0> call) => listeners.Add(call);
+		public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
+		public void RemoveAllListeners() => listeners.Clear();
+		public void Invoke(T0 arg)
+		{
+			foreach (var l in listeners.ToArray())
+				l(arg);
+		}
+	}
+}
+
+namespace UnityEngine.UI
+{
+	using UnityEngine.Events;
+
+	public class Graphic : MonoBehaviour
+	{
+		public Color color = Color.white;
+		public bool raycastTarget = true;
+		public RectTransform rectTransform => transform as RectTransform;
+	}
+
+	public class Image : Graphic
+	{
+		public enum Type { Simple, Sliced, Tiled, Filled }
+		public Sprite sprite;
+		public Type type;
+		public float fillAmount = 1f;
+		public bool preserveAspect;
+	}
+
+	public class Text : Graphic
+	{
+		public string text = "";
+		public int fontSize = 14;
+	}
+
+	public class Selectable : MonoBehaviour
+	{
+		public bool interactable = true;
+		public bool IsInteractable() => interactable && isActiveAndEnabled;
+	}
+
+	public class Button : Selectable, IPointerClickHandler
+	{
+		public class ButtonClickedEvent : UnityEvent { }
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+
+		public void OnPointerClick(PointerEventData eventData)
+		{
+			if (IsInteractable())
+				onClick.Invoke();
+		}
+	}
+
+	public class Toggle : Selectable, IPointerClickHandler
+	{
+		public class ToggleEvent : UnityEvent<bool> { }
+		public ToggleEvent onValueChanged = new ToggleEvent();
+		bool on = true;
+
+		public bool isOn
+		{
+			get => on;
+			set
+			{
+				if (on == value)
+					return;
+				on = value;
+				onValueChanged.Invoke(value);
+			}
+		}
+
+		public void OnPointerClick(PointerEventData eventData)
+		{
+			if (IsInteractable())
+				isOn = !isOn;
+		}
+	}
+
+	public class ScrollRect : MonoBehaviour
+	{
+		public RectTransform content, viewport;
+		public bool horizontal = true, vertical = true;
+		public float horizontalNormalizedPosition, verticalNormalizedPosition;
+		public Vector2 normalizedPosition
+		{
+			get => new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition);
+			set { horizontalNormalizedPosition = value.x; verticalNormalizedPosition = value.y; }
+		}
+	}
+
+	public class GraphicRaycaster : MonoBehaviour { }
+}
