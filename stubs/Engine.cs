@@ -181,6 +181,8 @@ namespace UnityEngine
 				if (suspended == 0 && c.gameObject.activeInHierarchy)
 					Activate(b);
 			}
+			else if (suspended == 0 && c.gameObject.activeInHierarchy)
+				c.ActiveChanged(true);
 		}
 
 		internal static void ActivationChanged(GameObject go, bool was)
