@@ -5,5 +5,6 @@ public static class RateSceneSetup
 {
 	public static void Build()
 	{
+		new GameObject("RateScene").AddComponent<RateScene>();
 	}
 }
