@@ -100,6 +100,7 @@ public class Patient : MonoBehaviour
 				{
 					Cabinet.IsSecondPlay = true;
 					ProgressManager.NextLevel();
+					RangChange.isRangShow = true;
 					SceneLoader.Instance.SwitchToScene(Scenes.Cabinet);
 				});
 			});

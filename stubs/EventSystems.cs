@@ -76,10 +76,11 @@ namespace UnityEngine.EventSystems
 			return target;
 		}
 
-		/// <summary>The host's click on a UI element: a click on the object named, if active.</summary>
+		/// <summary>The host's click on a UI element: a click on the object named, if active and not scaled to nothing.</summary>
 		public static bool Click(string name)
 		{
-			var go = Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy && Handles<IPointerClickHandler>(g));
+			var go = Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy && Handles<IPointerClickHandler>(g)
+				&& g.transform.lossyScale.x != 0 && g.transform.lossyScale.y != 0);
 			return go != null && Execute<IPointerClickHandler>(go, new PointerEventData { position = Input.mousePosition }, (h, d) => h.OnPointerClick(d));
 		}
 	}
