@@ -53,7 +53,8 @@ namespace UnityEngine.UI
 		public enum Type { Simple, Sliced, Tiled, Filled }
 		public Sprite sprite;
 		public Type type;
-		public float fillAmount = 1f;
+		float fill = 1f;
+		public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
 		public bool preserveAspect;
 	}
 
