@@ -1,7 +1,8 @@
 // Stand-in for Unity's Animator. An animator's clips are the host's data: the scene setup gives a clip (its length and
 // AnimationEvents) to a trigger or bool that the scripts set. Setting it plays the clip in game time: each event calls its
 // function on the Animator's GameObject at its time; the clip's StateMachineBehaviours get OnStateEnter when it starts
-// and OnStateExit when it ends or another clip takes over. A looping clip plays while its bool stays true.
+// and OnStateExit when it ends or another clip takes over. A looping clip plays while its bool stays true. The default
+// state's clip (the host's data) plays whenever no other clip does, as from the start and after a clip ends.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -50,6 +51,8 @@ namespace UnityEngine
 	{
 		internal static readonly List<Animator> all = new List<Animator>();
 		public float speed = 1f;
+		/// <summary>The host's data: the parameter whose clip the default state plays.</summary>
+		public string defaultState;
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		readonly Dictionary<string, int> ints = new Dictionary<string, int>();
@@ -59,7 +62,7 @@ namespace UnityEngine
 
 		internal override Component CloneComponent()
 		{
-			var copy = new Animator { speed = speed, enabled = enabled };
+			var copy = new Animator { speed = speed, enabled = enabled, defaultState = defaultState };
 			copy.clips = clips;
 			return copy;
 		}
@@ -145,8 +148,12 @@ namespace UnityEngine
 		{
 			all.RemoveAll(a => a.destroyed);
 			foreach (var a in all.ToList())
+			{
+				if (a.playing == null && a.defaultState != null && a.enabled && a.gameObject.activeInHierarchy)
+					a.Begin(a.defaultState);
 				if (a.playing != null && a.enabled && a.gameObject.activeInHierarchy)
 					a.Tick(Time.deltaTime * a.speed);
+			}
 		}
 
 		void Tick(float dt)

@@ -90,6 +90,9 @@ namespace UnityEngine
 		/// <summary>Moves the body to the point at the next fixed step.</summary>
 		public void MovePosition(Vector2 p) => target = p;
 
+		// A deactivated body leaves the simulation and its pending move with it.
+		internal override void ActiveChanged(bool on) => target = on ? target : null;
+
 		internal void Step(float dt)
 		{
 			if (!simulated || bodyType == RigidbodyType2D.Static)
