@@ -103,7 +103,7 @@ public class CorridorTests : GameTest
 	public void NoHeartsLeftSendTheHeroBackToTheCabinet()
 	{
 		Start("Corridor");
-		while (!C.isLoose)
+		for (int i = 0; i < 10 && !C.isLoose; i++)
 			Play($"{Up}\n{Up}\nwait 2");
 		Play("wait 2.5");
 		Assert.True(Hero.AnimController.GetBool("BeginSad") && Hero.transform.position.x < -4);
