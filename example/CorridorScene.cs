@@ -91,11 +91,11 @@ public static class CorridorScene
 
 		// The interface: progress bar, fader, head indicator and finish mark, five hearts, pause, resume and main menu.
 		var canvas = B.UI("Canvas").transform;
-		corridor.ProgressBar = B.UI("ProgressBar", canvas, 0, 500).AddComponent<Image>();
+		corridor.ProgressBar = B.UI("ProgressBar", canvas).AddComponent<Image>();
 		corridor.Fader = B.Add<Image>(B.UI("Fader", canvas), f => f.color = new Color(0, 0, 0, 0));
 		corridor.HeadIndicator = (RectTransform)B.UI("HeadIndicator", canvas, -300, 500).transform;
 		corridor.Finish = (RectTransform)B.UI("Finish", canvas, 300, 500).transform;
-		corridor.Health = Enumerable.Range(1, 5).Select(i => B.UI("Heart" + i, canvas, -900 + 80 * i, 500).AddComponent<Image>()).ToArray();
+		corridor.Health = Enumerable.Range(1, 5).Select(i => B.UI("Heart" + i, canvas).AddComponent<Image>()).ToArray();
 		var ui = B.UI("UI", canvas).AddComponent<UIController>();
 		var pauseFader = B.UI("PauseFader", canvas);
 		pauseFader.SetActive(false);
