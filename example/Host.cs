@@ -100,6 +100,11 @@ public static class Host
 			}
 			world = go.transform.position;
 		}
+		if (Camera.main == null)
+		{
+			Engine.Print("no camera");
+			return Input.mousePosition;
+		}
 		var screen = Camera.main.WorldToScreenPoint(world);
 		return new Vector3(screen.x, screen.y, 0);
 	}

@@ -64,6 +64,8 @@ namespace UnityEngine
 		{
 			var copy = new Animator { speed = speed, enabled = enabled, defaultState = defaultState };
 			copy.clips = clips;
+			if (all.Contains(this))
+				all.Add(copy);
 			return copy;
 		}
 
