@@ -44,7 +44,7 @@ public static class DentistsCabinetScene
 
 	static ParticleSystem Particles(GameObject go) => B.Add<ParticleSystem>(go, p => p.playOnAwake = false);
 
-	/// <summary>A tray (GR_Alignment) off screen on its side, or inactive under the camera for the minigame.</summary>
+	/// <summary>A tray, aligned by GR_Alignment to its side of the screen when it slides in.</summary>
 	static Transform Tray(string name, Transform parent, float x, float y, H h, float size = 2)
 	{
 		var go = Spr(name, parent, x, y, size, size);
@@ -69,7 +69,8 @@ public static class DentistsCabinetScene
 			t.DisabledCover = R(cover);
 			t.Shadow = R(Spr("Shadow", go.transform, 0.1f, -0.1f, w, h, 4));
 			t.Drawers = new[] { R(go) };
-			t.StartScale = t.MovingScale = t.MovingScaleIPad = 1;
+			t.StartScale = t.MovingScale = 1;
+			t.MovingScaleIPad = 0.9f;
 			t.InstrumentsSong = song;
 		});
 	}

@@ -204,9 +204,10 @@ public class DentistsCabinetTests : GameTest
 	{
 		Level(3, "wait 0.1");
 		Screen.SetResolution(w, h, true);
-		Play("click Restart\nwait 3");
+		Play("click Restart\nwait 3\ndown Tube\nmove 4,0 1");
 		Assert.Equal(aspect, CameraAspectBehaviour.Aspect);
 		Assert.Equal(scale, Dc.Probe.localScale.x, 3);
+		Assert.Equal(scale, SalivaTube.Instance.transform.localScale.x, 3);
 		Assert.Equal(5f * w / h - scale + offset, Dc.Probe.position.x, 3);
 		var bars = GameObject.Find("Background Camera").GetComponent<Camera>().rect;
 		Assert.Equal(Math.Min(1, 16f / 9 * h / w), bars.width, 3);
