@@ -49,6 +49,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			roots.Clear();
+			version++;
 			behaviours.Clear();
 			routines.Clear();
 			invokes.Clear();
@@ -160,14 +161,27 @@ namespace UnityEngine
 					Walk(g.transform, true, true);
 		}
 
-		internal static IEnumerable<GameObject> SceneObjects() =>
-			roots.ToList().Where(g => !g.asset).SelectMany(g => g.transform.Subtree()).Select(t => t.gameObject);
+		// The scene's objects in hierarchy order, kept until the hierarchy changes.
+		internal static int version;
+		static int listed = -1;
+		static List<GameObject> listing;
+
+		internal static List<GameObject> SceneObjects()
+		{
+			if (listed != version)
+			{
+				listing = roots.Where(g => !g.asset).SelectMany(g => g.transform.Subtree()).Select(t => t.gameObject).ToList();
+				listed = version;
+			}
+			return listing;
+		}
 
 		/// <summary>Makes an object a template outside the scene (a prefab): never updated nor found, only copied.</summary>
 		public static T Prefab<T>(T o) where T : Object
 		{
 			var go = o as GameObject ?? ((Component)(object)o).gameObject;
 			go.asset = true;
+			version++;
 			return o;
 		}
 
@@ -409,6 +423,7 @@ namespace UnityEngine
 				if (go.transform.parentTransform != null)
 					go.transform.parentTransform.children.Remove(go.transform);
 				roots.Remove(go);
+				version++;
 			}
 			else if (o is Component c)
 			{

@@ -68,6 +68,7 @@ namespace UnityEngine
 			this.name = name;
 			transform = (Transform)AddComponent(types.Contains(typeof(RectTransform)) ? typeof(RectTransform) : typeof(Transform));
 			Engine.roots.Add(this);
+			Engine.version++;
 			foreach (var t in types.Where(t => !typeof(Transform).IsAssignableFrom(t)))
 				AddComponent(t);
 		}
@@ -290,6 +291,7 @@ namespace UnityEngine
 				return;
 			parentTransform.children.Remove(this);
 			parentTransform.children.Insert(Math.Min(i, parentTransform.children.Count), this);
+			Engine.version++;
 		}
 		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 		public void SetAsFirstSibling() => SetSiblingIndex(0);
@@ -323,6 +325,7 @@ namespace UnityEngine
 				p.children.Add(this);
 			else
 				Engine.roots.Add(gameObject);
+			Engine.version++;
 			if (worldPositionStays)
 			{
 				position = pos;

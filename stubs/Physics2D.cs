@@ -143,12 +143,11 @@ namespace UnityEngine
 			ignored.Clear();
 		}
 
-		static bool Overlap(Collider2D a, Collider2D b)
+		static bool Overlap(Collider2D a, Collider2D b, Bounds x, Bounds y)
 		{
-			Bounds x = a.bounds, y = b.bounds;
 			if (!x.Intersects(y))
 				return false;
-			if (a is CircleCollider2D ca && b is CircleCollider2D cb)
+			if (a is CircleCollider2D && b is CircleCollider2D)
 				return Vector2.Distance(x.center, y.center) <= x.extents.x + y.extents.x;
 			return true;
 		}
@@ -158,14 +157,17 @@ namespace UnityEngine
 			foreach (var body in Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody2D>()).ToList())
 				body.Step(Time.fixedDeltaTime);
 			var live = Live().ToList();
+			var bounds = live.Select(c => c.bounds).ToArray();
 			var now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < live.Count; i++)
 				for (int j = i + 1; j < live.Count; j++)
 				{
 					var a = live[i];
 					var b = live[j];
+					if (a.gameObject == b.gameObject || !Overlap(a, b, bounds[i], bounds[j]))
+						continue;
 					var key = Key(a, b);
-					if (a.gameObject == b.gameObject || ignored.Contains(key) || !Overlap(a, b))
+					if (ignored.Contains(key))
 						continue;
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (!trigger && a.attachedRigidbody == null && b.attachedRigidbody == null)
