@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Level 3's black tooth: the syringe on its gum, the nippers, the implant, and the level played through.</summary>
+/// <summary>Level 3's black tooth: the syringe on its gum, the nippers and the implant.</summary>
 public class BlackTeethTests : GameTest
 {
 	const string Syringe = "drag Syringe Gum 1\nwait 0.5\ntap Syringe\nwait 3";
@@ -96,16 +96,5 @@ public class BlackTeethTests : GameTest
 		Assert.True(tooth.GetComponent<SpriteRenderer>().enabled);
 		Assert.Equal(0, Sm.GetDiseaseCount(Disease.Black));
 		Assert.Equal(7, Sm.ImplantsNapkin.position.y, 2);
-	}
-
-	[Fact]
-	public void LevelThreePlaysThroughToTheBill()
-	{
-		PlayerPrefs.SetInt("Level", 3);
-		Start("DentistsCabinet");
-		foreach (var file in new[] { "level3.txt", "level3-black.txt" })
-			Play(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "../../../../example/runs", file)));
-		Assert.DoesNotContain(Lines, l => l.StartsWith("exception") || l.StartsWith("error"));
-		Assert.Equal("scene DentistsCabinetPatients", Lines.Last());
 	}
 }

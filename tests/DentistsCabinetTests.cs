@@ -221,9 +221,6 @@ public class DentistsCabinetTests : GameTest
 	{
 		Level(level, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "../../../../example/runs", file)));
 		Assert.DoesNotContain(Lines, l => l.StartsWith("exception") || l.StartsWith("error"));
-		if (level == 2)
-			Assert.True(Saw("scene DentistsCabinetPatients"));
-		else
-			Assert.Equal(new[] { Disease.Black }, Sm.SpawnedDesease.Where(p => p.Value > 0).Select(p => p.Key));
+		Assert.True(Saw("scene DentistsCabinetPatients"));
 	}
 }
