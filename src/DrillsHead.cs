@@ -17,9 +17,9 @@ public class DrillsHead : MonoBehaviour
         // once it is gone the tooth's seal spot shows and the tooth moves to the seal stage.
         if (coll.tag == "Caries" && transform.GetComponentInParent<InstrumentState>().State != InstrumentsStates.Disabled && !parent.onRoad)
         {
-            Vibration.Vibrate(2000);
+            Vibration.Vibrate(1000);
             parent.PlayLowDrill();
-            coll.gameObject.GetComponent<SpriteRenderer>().DOFade(0, 2f).OnComplete(() =>
+            coll.gameObject.GetComponent<SpriteRenderer>().DOFade(0, 1f).OnComplete(() =>
             {
                 int toothIndex = int.Parse(coll.transform.parent.parent.name.Substring(2));
                 coll.gameObject.SetActive(false);
