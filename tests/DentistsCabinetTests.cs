@@ -215,12 +215,16 @@ public class DentistsCabinetTests : GameTest
 	}
 
 	[Theory]
+	[InlineData("level1.txt", 1)]
 	[InlineData("level2.txt", 2)]
 	[InlineData("level3.txt", 3)]
-	public void TheCommandFilesPlayThrough(string file, int level)
+	[InlineData("level4.txt", 4)]
+	public void TheCommandFilesPlayToTheBill(string file, int level)
 	{
 		Level(level, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "../../../../example/runs", file)));
-		Assert.DoesNotContain(Lines, l => l.StartsWith("exception") || l.StartsWith("error"));
+		Assert.DoesNotContain(Lines, l => l.StartsWith("exception") || l.StartsWith("error") || l.StartsWith("no "));
+		Assert.All(Sm.SpawnedDesease.Values, n => Assert.Equal(0, n));
+		Assert.True(Saw("play hp-42"));
 		Assert.True(Saw("scene DentistsCabinetPatients"));
 	}
 }
