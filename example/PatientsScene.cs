@@ -11,10 +11,9 @@ public static class PatientsScene
 	{
 		// A run that starts here plays the visit as the corridor hands it on.
 		if (BufferManager.GetVar(BufferManager.Vars.Animal) == null)
-		{
 			BufferManager.SetVar(BufferManager.Vars.Animal, "Racoon");
+		if (BufferManager.GetVar(BufferManager.Vars.Cabitet) == null)
 			BufferManager.SetVar(BufferManager.Vars.Cabitet, "Start");
-		}
 		B.Camera();
 		var doctor = B.Obj("Peppa", null, -4, 0);
 		var first = B.Add<DentistsCabinetFirst>(B.Obj("DentistsCabinetFirst"), f =>

@@ -219,7 +219,7 @@ namespace UnityEngine
 		bool playing;
 
 		bool audible => !mute && volume > 0 && enabled && gameObject.activeInHierarchy;
-		public bool isPlaying => playing && (loop || Time.unscaledTime - startedAt < (clip == null ? 0 : clip.length));
+		public bool isPlaying => playing && (loop || Time.unscaledTime - startedAt < (clip == null ? 0 : clip.length) - 1e-4f);
 
 		public void Play()
 		{

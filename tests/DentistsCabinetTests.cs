@@ -226,5 +226,7 @@ public class DentistsCabinetTests : GameTest
 		Assert.All(Sm.SpawnedDesease.Values, n => Assert.Equal(0, n));
 		Assert.True(Saw("play hp-42"));
 		Assert.True(Saw("scene DentistsCabinetPatients"));
+		// The bill begins: the patient's joy.
+		Assert.True(Saw("play Сияние зубов"));
 	}
 }
