@@ -32,7 +32,7 @@ public static class CorridorScene
 		for (int i = 0; i < 4; i++)
 		{
 			var tile = B.Obj(i < 3 ? "Tile" + i : "LiftTile", null, i < 3 ? i * 12 : 100);
-			B.Add<Rigidbody2D>(tile, r => r.isKinematic = true);
+			B.Add<Rigidbody2D>(tile);
 			var points = new List<Transform>();
 			if (i < 3)
 			{
@@ -113,7 +113,7 @@ public static class CorridorScene
 	{
 		var o = B.Obj(name, pool, 0, 0, tag);
 		B.Sprite(o, width, 1.2f);
-		B.Add<Rigidbody2D>(o, r => r.isKinematic = true);
+		B.Add<Rigidbody2D>(o);
 		B.Box(o, width, 0.6f, true);
 		o.SetActive(false);
 		return o;

@@ -200,7 +200,7 @@ public static class DentistsCabinetScene
 			float x = -2.25f + 1.5f * (i % 4), y = i < 4 ? 0.9f : -1.2f;
 			var go = Spr("Bacterium" + (i + 1), null, x, y, 0.4f, 0.4f, 40, 10, "Bakteria");
 			B.Add<CircleCollider2D>(go, col => col.radius = 0.2f);
-			B.Add<Rigidbody2D>(go, r => r.bodyType = RigidbodyType2D.Kinematic);
+			B.Add<Rigidbody2D>(go);
 			B.Add<Animator>(go, a => a.enabled = false);
 			return B.Add<Bacterium>(go, b =>
 			{

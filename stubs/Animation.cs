@@ -1,7 +1,7 @@
 // Stand-in for Unity's Animator. An animator's clips are the host's data: the scene setup gives a clip (its length and
 // AnimationEvents) to a trigger or bool that the scripts set. Setting it plays the clip in game time: each event calls its
-// function on the Animator's GameObject at its time; the clip's StateMachineBehaviours get OnStateEnter when it starts
-// and OnStateExit when it ends or another clip takes over. A looping clip plays while its bool stays true. The default
+// function on the Animator's GameObject at its time; the clip's StateMachineBehaviours get
+// OnStateExit when it ends or another clip takes over. A looping clip plays while its bool stays true. The default
 // state's clip (the host's data) plays whenever no other clip does, as from the start and after a clip ends.
 using System.Collections.Generic;
 using System.Linq;
@@ -35,16 +35,11 @@ namespace UnityEngine
 
 	public abstract class StateMachineBehaviour : ScriptableObject
 	{
-		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 	}
 
 	public struct AnimatorStateInfo
 	{
-		internal string name;
-		public float length { get; internal set; }
-		public float normalizedTime { get; internal set; }
-		public bool IsName(string n) => name == n;
 	}
 
 	public class Animator : Behaviour
@@ -55,7 +50,6 @@ namespace UnityEngine
 		public string defaultState;
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		readonly Dictionary<string, int> ints = new Dictionary<string, int>();
 		Dictionary<string, (AnimationClip clip, StateMachineBehaviour[] behaviours)> clips = new Dictionary<string, (AnimationClip, StateMachineBehaviour[])>();
 		string playing;
 		float clock;
@@ -90,20 +84,6 @@ namespace UnityEngine
 		public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
 		public void SetFloat(string name, float value) => floats[name] = value;
 		public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0;
-		public void SetInteger(string name, int value) => ints[name] = value;
-		public int GetInteger(string name) => ints.TryGetValue(name, out var v) ? v : 0;
-		public void Play(string state, int layer = -1, float normalizedTime = 0) => Begin(state);
-
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => Info();
-
-		AnimatorStateInfo Info()
-		{
-			if (playing == null)
-				return new AnimatorStateInfo { name = "" };
-			var clip = clips[playing].clip;
-			return new AnimatorStateInfo { name = playing, length = clip.length, normalizedTime = clip.length > 0 ? clock / clip.length : 1 };
-		}
-
 		void Begin(string name)
 		{
 			if (!clips.ContainsKey(name))
@@ -112,18 +92,15 @@ namespace UnityEngine
 				End();
 			playing = name;
 			clock = 0;
-			foreach (var b in clips[name].behaviours)
-				b.OnStateEnter(this, Info(), 0);
 			Fire(-1, 0);
 		}
 
 		void End()
 		{
-			var info = Info();
 			var ended = clips[playing].behaviours;
 			playing = null;
 			foreach (var b in ended)
-				b.OnStateExit(this, info, 0);
+				b.OnStateExit(this, default, 0);
 		}
 
 		void Fire(float from, float to)

@@ -89,7 +89,6 @@ namespace UnityEngine
 				Time.inFixedStep = true;
 				ForEachLive(b => b.started, "FixedUpdate");
 				Physics2D.Step();
-				Resume(c => c.waitFor is WaitForFixedUpdate);
 				Time.inFixedStep = false;
 			}
 			EventSystem.Process();
@@ -102,8 +101,7 @@ namespace UnityEngine
 			ForEachLive(b => b.started, "Update");
 			Resume(c => c.waitFor is WaitForSeconds w ? Time.time >= c.due - 1e-4f
 				: c.waitFor is Coroutine other ? other.done
-				: c.waitFor is CustomYieldInstruction y ? !y.keepWaiting
-				: !(c.waitFor is WaitForEndOfFrame || c.waitFor is WaitForFixedUpdate) && frame > c.waitFrame);
+				: !(c.waitFor is WaitForEndOfFrame) && frame > c.waitFrame);
 			RunInvokes();
 			Animator.TickAll();
 			DG.Tweening.DOTween.Tick(Time.deltaTime, Time.unscaledDeltaTime);
@@ -352,7 +350,7 @@ namespace UnityEngine
 					continue;
 				}
 				var y = top.Current;
-				if (y is IEnumerator nested && !(y is CustomYieldInstruction))
+				if (y is IEnumerator nested)
 				{
 					c.stack.Push(nested);
 					continue;
@@ -555,11 +553,8 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
-		public static float realtimeSinceStartup => unscaledTime;
-		public static float timeSinceLevelLoad => time;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
-		public static int frameCount => Engine.frame;
 		internal static bool inFixedStep;
 		static float scaledDelta;
 
@@ -582,12 +577,9 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Engine.Print(message?.ToString() ?? "Null");
-		public static void LogWarning(object message) => Engine.Print("warning: " + message);
 		public static void LogError(object message) => Engine.Print("error: " + message);
 		public static void LogException(Exception e) => Engine.Print("exception: " + e);
 		public static void Break() { }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
 	}
 
 	public static class Application
@@ -625,15 +617,6 @@ namespace UnityEngine
 		public static void InitState(int seed) => rng = new System.Random(seed);
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
 		public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
-		public static float value => (float)rng.NextDouble();
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				double a = rng.NextDouble() * Math.PI * 2, r = Math.Sqrt(rng.NextDouble());
-				return new Vector2((float)(Math.Cos(a) * r), (float)(Math.Sin(a) * r));
-			}
-		}
 	}
 
 	public static class PlayerPrefs
@@ -680,16 +663,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) => Set(key, value.ToString());
 		public static void SetFloat(string key, float value) => Set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		public static void SetString(string key, string value) => Set(key, value);
-		public static void DeleteKey(string key)
-		{
-			Values.Remove(key);
-			Save();
-		}
-		public static void DeleteAll()
-		{
-			Values.Clear();
-			Save();
-		}
 		public static void Save() => File.WriteAllLines(path, Values.Select(p => p.Key + "\t" + p.Value));
 	}
 
@@ -714,15 +687,11 @@ namespace UnityEngine
 		static bool button, pressed, released;
 		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		public static Vector3 mousePosition { get; private set; }
-		public static int touchCount => 0;
-		public static bool anyKeyDown => keys.Count > 0 || pressed;
 
 		public static bool GetMouseButton(int b) => b == 0 && button;
 		public static bool GetMouseButtonDown(int b) => b == 0 && pressed;
 		public static bool GetMouseButtonUp(int b) => b == 0 && released;
 		public static bool GetKeyDown(KeyCode k) => keys.Contains(k);
-		public static bool GetKey(KeyCode k) => keys.Contains(k);
-		public static bool GetKeyUp(KeyCode k) => false;
 
 		/// <summary>The host moves the pointer (screen pixels) and holds or lets go of button 0.</summary>
 		public static void SetPointer(Vector3 screen, bool down)

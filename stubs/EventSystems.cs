@@ -1,6 +1,6 @@
 // Stand-in for Unity's event system with a 2D physics raycaster: each frame, the pointer (Input's button 0) is cast at
 // the topmost collider under it on the layers of the main camera's Physics2DRaycaster, and the handlers on that object
-// or its parents get IPointerDown, IBeginDrag, IDrag, IEndDrag, IPointerUp and IPointerClick as Unity sends them.
+// or its parents get IPointerDown, IBeginDrag, IDrag, IEndDrag and IPointerClick as Unity sends them.
 // UI elements are clicked by name through the host (ExecuteEvents.Click).
 using System;
 using System.Linq;
@@ -9,12 +9,10 @@ namespace UnityEngine.EventSystems
 {
 	public interface IEventSystemHandler { }
 	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
 	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
 	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
 	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
-	public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
 
 	public class BaseEventData { }
 
@@ -140,7 +138,6 @@ namespace UnityEngine.EventSystems
 			{
 				if (data.pointerPress != data.pointerDrag)
 				{
-					ExecuteEvents.Execute<IPointerUpHandler>(data.pointerPress, data, (h, d) => h.OnPointerUp(d));
 					data.eligibleForClick = false;
 					data.pointerPress = null;
 				}
@@ -150,15 +147,11 @@ namespace UnityEngine.EventSystems
 			{
 				var over = RaycastTop(pos, out var world);
 				data.pointerCurrentRaycast = new RaycastResult { gameObject = over, worldPosition = world };
-				ExecuteEvents.Execute<IPointerUpHandler>(data.pointerPress, data, (h, d) => h.OnPointerUp(d));
 				var clicked = ExecuteEvents.GetEventHandler<IPointerClickHandler>(over);
 				if (data.pointerPress != null && data.pointerPress == clicked && data.eligibleForClick)
 					ExecuteEvents.Execute<IPointerClickHandler>(data.pointerPress, data, (h, d) => h.OnPointerClick(d));
 				if (data.pointerDrag != null && data.dragging)
-				{
-					ExecuteEvents.ExecuteHierarchy<IDropHandler>(over, data, (h, d) => h.OnDrop(d));
 					ExecuteEvents.Execute<IEndDragHandler>(data.pointerDrag, data, (h, d) => h.OnEndDrag(d));
-				}
 				data = null;
 			}
 		}

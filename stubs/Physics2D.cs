@@ -1,7 +1,6 @@
 // Stand-in for Unity's 2D physics, plainly: colliders give world bounds; each fixed step, the enabled colliders of active
 // objects that overlap send OnTriggerEnter2D/Stay2D/Exit2D (one of them a trigger) or OnCollisionEnter2D/Stay2D/Exit2D
-// (both solid, one with a Rigidbody2D) to both objects. Bodies move by MovePosition and their velocity; nothing collides
-// physically.
+// (both solid, one with a Rigidbody2D) to both objects. Bodies move by MovePosition; nothing collides physically.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -70,21 +69,10 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-
 	public class Rigidbody2D : Component
 	{
-		public Vector2 velocity;
-		public float gravityScale = 1f;
-		public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
-		public bool simulated = true;
 		internal Vector2? target;
 
-		public bool isKinematic
-		{
-			get => bodyType == RigidbodyType2D.Kinematic;
-			set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic;
-		}
 		public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
 
 		/// <summary>Moves the body to the point at the next fixed step.</summary>
@@ -93,20 +81,11 @@ namespace UnityEngine
 		// A deactivated body leaves the simulation and its pending move with it.
 		internal override void ActiveChanged(bool on) => target = on ? target : null;
 
-		internal void Step(float dt)
+		internal void Step()
 		{
-			if (!simulated || bodyType == RigidbodyType2D.Static)
-				return;
 			if (target.HasValue)
-			{
 				position = target.Value;
-				target = null;
-				return;
-			}
-			if (bodyType == RigidbodyType2D.Dynamic)
-				velocity += new Vector2(0, -9.81f * gravityScale * dt);
-			if (velocity != Vector2.zero)
-				position += velocity * dt;
+			target = null;
 		}
 	}
 
@@ -155,7 +134,7 @@ namespace UnityEngine
 		internal static void Step()
 		{
 			foreach (var body in Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody2D>()).ToList())
-				body.Step(Time.fixedDeltaTime);
+				body.Step();
 			var live = Live().ToList();
 			var bounds = live.Select(c => c.bounds).ToArray();
 			var now = new HashSet<(Collider2D, Collider2D)>();

@@ -8,9 +8,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public bool orthographic = true;
 		public Rect rect = new Rect(0, 0, 1, 1);
-		public Color backgroundColor = Color.black;
 		static Camera cached;
 		static int cachedFrame = -1;
 
@@ -55,7 +53,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		public string sortingLayerName = "Default";
 		public int sortingOrder;
-		public bool isVisible => enabled && gameObject.activeInHierarchy;
 		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 	}
 
@@ -96,7 +93,6 @@ namespace UnityEngine
 		public Rect rect { get; private set; }
 		public float pixelsPerUnit { get; private set; }
 		internal Vector2 pivot01;
-		public Vector2 pivot => new Vector2(pivot01.x * rect.width, pivot01.y * rect.height);
 		public Bounds bounds => new Bounds(new Vector3((0.5f - pivot01.x) * rect.width, (0.5f - pivot01.y) * rect.height) / pixelsPerUnit,
 			new Vector3(rect.width, rect.height) / pixelsPerUnit);
 
@@ -114,7 +110,6 @@ namespace UnityEngine
 
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
 	}
 
 	public class ParticleSystem : Component
@@ -147,16 +142,12 @@ namespace UnityEngine
 			internal EmissionModule(ParticleSystem ps) { this.ps = ps; }
 			public bool enabled { get => ps.emit; set => ps.emit = value; }
 			public MinMaxCurve rate { get => ps.rate; set => ps.rate = value.constantMax; }
-			public MinMaxCurve rateOverTime { get => ps.rate; set => ps.rate = value.constantMax; }
 		}
 
 		public MainModule main => new MainModule(this);
 		public EmissionModule emission => new EmissionModule(this);
 
-		// Emitting: playing, with emission on, and (unless looping) within its duration.
-		public bool isEmitting => playing && emit && rate > 0 && (loop || Time.time - startedAt < duration);
 		public bool isPlaying => playing && (loop || Time.time - startedAt < duration + lifetime);
-		public bool isStopped => !IsAlive();
 
 		public void Play(bool withChildren = true)
 		{
@@ -213,7 +204,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f;
+		public float volume = 1f;
 		public bool loop, mute, playOnAwake;
 		float startedAt;
 		bool playing;
@@ -231,20 +222,12 @@ namespace UnityEngine
 				Engine.Print("play " + clip.name);
 		}
 
-		public void PlayOneShot(AudioClip c, float volumeScale = 1f)
-		{
-			if (c != null && audible && volumeScale > 0)
-				Engine.Print("play " + c.name);
-		}
-
 		public void Stop()
 		{
 			if (isPlaying && audible)
 				Engine.Print("stop " + clip.name);
 			playing = false;
 		}
-
-		public void Pause() => playing = false;
 
 		internal override void ActiveChanged(bool on)
 		{

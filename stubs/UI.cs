@@ -14,8 +14,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 		public void AddListener(UnityAction call) => listeners.Add(call);
-		public void RemoveListener(UnityAction call) => listeners.Remove(call);
-		public void RemoveAllListeners() => listeners.Clear();
 		public void Invoke()
 		{
 			foreach (var l in listeners.ToArray())
@@ -27,8 +25,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-		public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
-		public void RemoveAllListeners() => listeners.Clear();
 		public void Invoke(T0 arg)
 		{
 			foreach (var l in listeners.ToArray())
@@ -44,8 +40,6 @@ namespace UnityEngine.UI
 	public class Graphic : MonoBehaviour
 	{
 		public Color color = Color.white;
-		public bool raycastTarget = true;
-		public RectTransform rectTransform => transform as RectTransform;
 	}
 
 	public class Image : Graphic
@@ -55,13 +49,11 @@ namespace UnityEngine.UI
 		public Type type;
 		float fill = 1f;
 		public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
-		public bool preserveAspect;
 	}
 
 	public class Text : Graphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 	}
 
 	public class Selectable : MonoBehaviour
@@ -109,14 +101,8 @@ namespace UnityEngine.UI
 
 	public class ScrollRect : MonoBehaviour
 	{
-		public RectTransform content, viewport;
-		public bool horizontal = true, vertical = true;
-		public float horizontalNormalizedPosition, verticalNormalizedPosition;
-		public Vector2 normalizedPosition
-		{
-			get => new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition);
-			set { horizontalNormalizedPosition = value.x; verticalNormalizedPosition = value.y; }
-		}
+		public RectTransform content;
+		public float verticalNormalizedPosition;
 	}
 
 	public class GraphicRaycaster : MonoBehaviour { }
