@@ -649,8 +649,12 @@ namespace UnityEngine
 			}
 		}
 
+		// Written through to the file, so that a run ended at any point is read back; a value set again unchanged
+		// (some scripts do so every frame) writes nothing.
 		static void Set(string key, string value)
 		{
+			if (Values.TryGetValue(key, out var old) && old == value)
+				return;
 			Values[key] = value;
 			Save();
 		}
