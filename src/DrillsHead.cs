@@ -13,9 +13,11 @@ public class DrillsHead : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D coll)
     {
-        // A held drill on a caries spot vibrates, drills with its low sound and fades the spot;
-        // once it is gone the tooth's seal spot shows and the tooth moves to the seal stage.
-        if (coll.tag == "Caries" && transform.GetComponentInParent<InstrumentState>().State != InstrumentsStates.Disabled && !parent.onRoad)
+        // A held drill (not disabled, not at its start in the tray) on a caries spot vibrates, drills
+        // with its low sound and fades the spot; once it is gone the tooth's seal spot shows and the
+        // tooth moves to the seal stage.
+        if (coll.tag == "Caries" && transform.GetComponentInParent<InstrumentState>().State != InstrumentsStates.Disabled
+            && parent.StateController.State != InstrumentsStates.AtStart && !parent.onRoad)
         {
             Vibration.Vibrate(1000);
             parent.PlayLowDrill();

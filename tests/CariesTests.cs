@@ -81,6 +81,13 @@ public class CariesTests : GameTest
 		Minigame(1);
 		int tooth = Sm.CariesIndexes[0];
 		var caries = GameObject.Find("Caries");
+		// The drill lying in its tray drills nothing that passes under it.
+		var spot = caries.transform.position;
+		caries.transform.position = Dc.Drill.GetComponentInChildren<DrillsHead>().transform.position;
+		Play("wait 1.5");
+		Assert.False(Saw("vibrate"));
+		Assert.Equal(1, caries.GetComponent<SpriteRenderer>().color.a);
+		caries.transform.position = spot;
 		Play("down Drill\nmove Caries 1\nwait 0.5\nmove 0,3 0.2\nwait 2\nup\nwait 1");
 		Assert.True(Saw("vibrate"));
 		Assert.True(Saw("play drill_low"));
