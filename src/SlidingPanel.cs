@@ -101,13 +101,13 @@ public class SlidingPanel : MonoBehaviour {
 		if(Rotator != null)
 			seq.Join(Rotator.DOLocalRotate(sliderShown ? new Vector3(0.0f, 0.0f, 180.0f) : Vector3.zero, sliderDeuration));
 
-		// Relative move by one panel size along slide_direction; closing moves by zero, relying on
-		// Init having reset position.
+		// Opening moves one panel size along slide_direction from the position Init set; closing
+		// moves back to it.
 		if(Slider != null)
 			seq.Join(Slider.DOLocalMove(new Vector2(
 					sliderShown ? Slider.rect.width * slide_direction.x : 0.0f,
 					sliderShown ? Slider.rect.height * slide_direction.y : 0.0f),
-					sliderDeuration).SetRelative().SetEase(Ease.OutCubic)
+					sliderDeuration).SetEase(Ease.OutCubic)
 			);
 
 		seq.AppendCallback (() => {

@@ -95,6 +95,8 @@ public class MainMenuTests : GameTest
 		Assert.Equal(0.5f, Get<ScrollRect>("Scroll").verticalNormalizedPosition);
 		Assert.Equal(-600, GameObject.Find("LangList").transform.localPosition.y, 1);
 		Assert.Equal(180, GameObject.Find("Arrow").transform.localEulerAngles.z, 1);
+		Play("click Lang\nwait 1");
+		Assert.Equal(0, GameObject.Find("LangList").transform.localPosition.y, 1);
 		Restart();
 		Assert.Equal(Languages.Language.pt, Languages.GetLanguage());
 		Assert.Equal("pt", Get<Image>("Lang").sprite.name);
