@@ -87,8 +87,8 @@ public class RangChange : MonoBehaviour
             sizeFilling = 0.12f;
         }
         rangXP = PlayerPrefs.GetInt("RangXP");
-        // A full saved bar starts over empty; otherwise the target doubles, for example 0.25 to
-        // 0.5, and is saved.
+        // A full saved bar starts over empty; otherwise the target is the saved fill plus the band's
+        // step, for example 0.34 to 0.68, and is saved.
         if (PlayerPrefs.GetFloat("Filling") >= 1)
         {
             rangBarFilling.fillAmount = 0;
@@ -96,7 +96,7 @@ public class RangChange : MonoBehaviour
         else
         {
             rangBarFilling.fillAmount = PlayerPrefs.GetFloat("Filling");
-            sizeFilling = sizeFilling + sizeFilling;
+            sizeFilling = rangBarFilling.fillAmount + sizeFilling;
             PlayerPrefs.SetFloat("SizeFilling", sizeFilling);
         }
       

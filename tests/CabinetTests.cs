@@ -111,6 +111,21 @@ public class CabinetTests : GameTest
 	}
 
 	[Fact]
+	public void EachCureFillsOneStepOfTheRanksBand()
+	{
+		PlayerPrefs.SetInt("RangXP", 300);
+		PlayerPrefs.SetFloat("Filling", 0.34f);
+		foreach (int xp in new[] { 300, 400 })
+		{
+			Start("Cabinet");
+			new GameObject("Patient").AddComponent<Patient>().GoAway();
+			Play("wait 6");
+			Assert.Equal(xp, PlayerPrefs.GetInt("RangXP"));
+		}
+		Assert.Equal(1, Object.FindObjectOfType<RangChange>().rangBarFilling.fillAmount);
+	}
+
+	[Fact]
 	public void StartShowsTheRankOfTheSavedXP()
 	{
 		PlayerPrefs.SetInt("RangXP", 600);
