@@ -23,6 +23,7 @@ public class SalivaTube : BaseInstrument
 	private void Start()
 	{
 		Instance = this;
+		CanTreat = false;
 		this.startIndicatorScale = this.IndicatorPart1.transform.localScale;
 	}
 
@@ -62,7 +63,7 @@ public class SalivaTube : BaseInstrument
 		if (coll.tag == "Saliva" && !this.onRoad)
 		{
 			this.WasInstalled = true;
-			// Static, so it stays true for every later check of SalivaTube.CanTreat.
+			// Static, so every later check of SalivaTube.CanTreat sees it until the next surgery's Start.
 			SalivaTube.CanTreat = true;
 			this.StopStartIndicate();
 			this.StopIndicate();

@@ -63,6 +63,10 @@ public class DentistsCabinetTests : GameTest
 		Assert.False(Dc.Saliva[0].gameObject.activeSelf);
 		Assert.Contains(Dc.Nippers, Dc.Napkins);
 		Assert.Equal(Dc.Probe.position.x, Dc.Nippers.position.x, 3);
+		// The next surgery starts without the tube in again.
+		int hints = Count("play hp-11");
+		Play("click Restart\nwait 3\ndrag Probe 0,0 1\nwait 2");
+		Assert.Equal(hints + 1, Count("play hp-11"));
 	}
 
 	[Fact]
