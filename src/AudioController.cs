@@ -1,12 +1,14 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Plays the music and the sounds by name, each clip loaded from Resources under that name. One
 /// AudioSource plays the looping music and each sound name has its own AudioSource, so a sound
 /// played again restarts instead of doubling. Honours the music and sounds switches of
-/// GameSettings. Lives across scenes; the first use creates it if no scene holds one.
+/// GameSettings. Lives across scenes, stopping the sounds when another scene loads; the first use
+/// creates it if no scene holds one.
 /// </summary>
 public class AudioController : MonoBehaviour {
 
@@ -43,6 +45,9 @@ public class AudioController : MonoBehaviour {
 
 		music = gameObject.AddComponent<AudioSource> ();
 		music.loop = true;
+
+		// A scene's sounds end when another scene loads; the music goes on.
+		SceneManager.sceneLoaded += (scene, mode) => StopSounds ();
 	}
 
 	AudioClip GetClip(string name)

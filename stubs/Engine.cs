@@ -65,6 +65,7 @@ namespace UnityEngine
 			EventSystem.Reset();
 			Animator.all.Clear();
 			Physics2D.Reset();
+			SceneManager.Reset();
 			DG.Tweening.DOTween.Clear();
 		}
 
@@ -157,6 +158,7 @@ namespace UnityEngine
 			foreach (var g in roots.ToList())
 				if (!g.persistent)
 					Walk(g.transform, true, true);
+			SceneManager.Loaded();
 		}
 
 		// The scene's objects in hierarchy order, kept until the hierarchy changes.
@@ -745,9 +747,15 @@ namespace UnityEngine.SceneManagement
 		public bool isLoaded => true;
 	}
 
+	public enum LoadSceneMode { Single }
+
 	public static class SceneManager
 	{
+		/// <summary>Called after the loaded scene's objects have had Awake and OnEnable, before their Start.</summary>
+		public static event Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
 		public static void LoadScene(string name) => Engine.LoadScene(name);
 		public static Scene GetActiveScene() => new Scene { name = Engine.activeScene };
+		internal static void Loaded() => sceneLoaded?.Invoke(GetActiveScene(), LoadSceneMode.Single);
+		internal static void Reset() => sceneLoaded = null;
 	}
 }

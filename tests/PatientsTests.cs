@@ -70,6 +70,8 @@ public class PatientsTests : GameTest
 		Assert.False(Saw("scene Cabinet"));
 		Play("wait 4");
 		Assert.True(Saw("scene Cabinet"));
+		// The footsteps end with the scene.
+		Assert.True(Saw("stop Пациент уходит"));
 		Assert.Equal(4, PlayerPrefs.GetInt("Level"));
 		Assert.True(Cabinet.IsSecondPlay);
 	}
