@@ -103,6 +103,7 @@ public static class CorridorScene
 		ui.PauseButton = (RectTransform)B.Button("Pause", canvas, ui.BtnPause).transform;
 		ui.ResumeButton = (RectTransform)B.Button("Resume", canvas, ui.BtnResume).transform;
 		ui.MainMenuButton = (RectTransform)B.Button("MainMenu", canvas, ui.BtnMainMenu).transform;
+		B.Button("Back", canvas, corridor.Back);
 		ui.PauseButton.anchoredPosition = new Vector2(850, 450);
 		ui.ResumeButton.anchoredPosition = new Vector2(470, 0);
 		ui.MainMenuButton.anchoredPosition = new Vector2(-470, 0);

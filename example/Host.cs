@@ -8,10 +8,10 @@ using UnityEngine.SceneManagement;
 
 public static class Host
 {
-	/// <summary>Registers the scene setups, sets the screen and loads the first scene.</summary>
-	public static void Start(string scene)
+	/// <summary>Registers the scene setups, sets the screen (in pixels) and loads the first scene.</summary>
+	public static void Start(string scene, int width = 1920, int height = 1080)
 	{
-		Screen.SetResolution(1920, 1080, true);
+		Screen.SetResolution(width, height, true);
 		Engine.Scenes["MainMenu"] = MainMenuScene.Build;
 		Engine.Scenes["Cabinet"] = CabinetScene.Build;
 		Engine.Scenes["Lift"] = LiftScene.Build;

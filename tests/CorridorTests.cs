@@ -132,8 +132,7 @@ public class CorridorTests : GameTest
 	public void BackLoadsTheMainMenu()
 	{
 		Start("Corridor");
-		C.Back();
-		Play("wait 0.1");
+		Play("click Back\nwait 0.1");
 		Assert.True(Saw("scene MainMenu"));
 	}
 }

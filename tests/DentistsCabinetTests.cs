@@ -202,13 +202,13 @@ public class DentistsCabinetTests : GameTest
 
 	[Theory]
 	[InlineData(1920, 1200, Aspects.t1610, -0.3f, 1)]
-	[InlineData(2048, 1536, Aspects.iPad, -0.4f, 0.9f)]
+	[InlineData(1024, 768, Aspects.iPad, -0.4f, 0.9f)]
 	[InlineData(2560, 1080, Aspects.other, 0, 1)]
 	public void TraysTakeTheScreenShapesOffsets(int w, int h, Aspects aspect, float offset, float scale)
 	{
-		Level(3, "wait 0.1");
-		Screen.SetResolution(w, h, true);
-		Play("click Restart\nwait 3\ndown Tube\nmove 4,0 1");
+		PlayerPrefs.SetInt("Level", 3);
+		Host.Start("DentistsCabinet", w, h);
+		Play("wait 3\ndown Tube\nmove 4,0 1");
 		Assert.Equal(aspect, CameraAspectBehaviour.Aspect);
 		Assert.Equal(scale, Dc.Probe.localScale.x, 3);
 		Assert.Equal(scale, SalivaTube.Instance.transform.localScale.x, 3);
