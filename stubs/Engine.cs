@@ -278,7 +278,7 @@ namespace UnityEngine
 			return methods[(type, name)] = m;
 		}
 
-		/// <summary>Calls a message by name, as Unity does; an IEnumerator result runs as a coroutine.</summary>
+		/// <summary>Calls a message by name, as Unity does.</summary>
 		internal static bool Call(MonoBehaviour b, string name, object arg = null)
 		{
 			var m = FindMethod(b.GetType(), name);
@@ -287,8 +287,7 @@ namespace UnityEngine
 			try
 			{
 				var args = m.GetParameters().Length == 0 ? null : new[] { arg };
-				if (m.Invoke(b, args) is IEnumerator e && b.gameObject.activeInHierarchy)
-					StartRoutine(b, e, null);
+				m.Invoke(b, args);
 			}
 			catch (TargetInvocationException ex)
 			{
@@ -306,7 +305,7 @@ namespace UnityEngine
 
 		// ---------- coroutines and invokes ----------
 
-		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator e, string name)
+		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator e)
 		{
 			if (e == null)
 				return null;
@@ -315,7 +314,7 @@ namespace UnityEngine
 				Debug.LogError($"Coroutine couldn't be started because the the game object '{owner.name}' is inactive!");
 				return null;
 			}
-			var c = new Coroutine { owner = owner, root = e, methodName = name };
+			var c = new Coroutine { owner = owner, root = e };
 			c.stack.Push(e);
 			routines.Add(c);
 			Step(c);
@@ -390,21 +389,18 @@ namespace UnityEngine
 				}
 				if (Time.time < i.due - 1e-4f || !i.owner.gameObject.activeInHierarchy)
 					continue;
-				if (i.repeat < 0)
-					invokes.Remove(i);
-				else
-					i.due += Math.Max(i.repeat, FrameTime);
+				i.due += Math.Max(i.repeat, FrameTime);
 				Call(i.owner, i.method);
 			}
 		}
 
 		// ---------- Instantiate and Destroy ----------
 
-		internal static void Destroy(Object o, float t)
+		internal static void Destroy(Object o)
 		{
 			if (o is null || o.destroyed)
 				return;
-			doomed.Add((o, Time.time + t));
+			doomed.Add((o, Time.time));
 		}
 
 		internal static void DestroyNow(Object o)
@@ -448,7 +444,7 @@ namespace UnityEngine
 
 		static readonly Dictionary<Type, FieldInfo[]> serialized = new Dictionary<Type, FieldInfo[]>();
 
-		/// <summary>The fields that Unity keeps in a scene or prefab: public or [SerializeField], not delegates.</summary>
+		/// <summary>The fields that Unity keeps in a scene or prefab: public, not delegates.</summary>
 		internal static FieldInfo[] SerializedFields(Type type)
 		{
 			if (serialized.TryGetValue(type, out var fields))
@@ -456,11 +452,11 @@ namespace UnityEngine
 			var list = new List<FieldInfo>();
 			for (var t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 				list.AddRange(t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.Where(f => (f.IsPublic && !f.IsNotSerialized || f.IsDefined(typeof(SerializeField))) && !typeof(Delegate).IsAssignableFrom(f.FieldType)));
+					.Where(f => f.IsPublic && !typeof(Delegate).IsAssignableFrom(f.FieldType)));
 			return serialized[type] = list.ToArray();
 		}
 
-		internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
+		internal static Object Clone(Object original)
 		{
 			var source = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<Object, Object>();
@@ -470,15 +466,6 @@ namespace UnityEngine
 			{
 				copy = CloneTree(source, map);
 				copy.name = source.name + "(Clone)";
-				foreach (var pair in map.ToList())
-					if (pair.Value is Component c && !(c is Transform))
-						Remap(c, map);
-				if (parent != null)
-					copy.transform.SetParent(parent, false);
-				if (position.HasValue)
-					copy.transform.position = position.Value;
-				if (rotation.HasValue)
-					copy.transform.rotation = rotation.Value;
 			}
 			finally
 			{
@@ -501,7 +488,6 @@ namespace UnityEngine
 			copy.transform.localPosition = t.localPosition;
 			copy.transform.localRotation = t.localRotation;
 			copy.transform.localScale = t.localScale;
-			source.transform.CopyTo(copy.transform);
 			map[source.transform] = copy.transform;
 			foreach (var c in source.components.Where(c => !(c is Transform)))
 			{
@@ -516,40 +502,11 @@ namespace UnityEngine
 				CloneTree(child.gameObject, map).transform.SetParent(copy.transform, false);
 			return copy;
 		}
-
-		static void Remap(Component c, Dictionary<Object, Object> map)
-		{
-			var fields = c is MonoBehaviour ? SerializedFields(c.GetType())
-				: c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			foreach (var f in fields)
-			{
-				var v = f.GetValue(c);
-				if (v is Object o && map.TryGetValue(o, out var mapped))
-					f.SetValue(c, mapped);
-				else if (v is Array a && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
-				{
-					var n = (Array)a.Clone();
-					for (int i = 0; i < n.Length; i++)
-						if (n.GetValue(i) is Object e && map.TryGetValue(e, out var m))
-							n.SetValue(m, i);
-					f.SetValue(c, n);
-				}
-				else if (v is IList l && v.GetType().IsGenericType && typeof(Object).IsAssignableFrom(v.GetType().GetGenericArguments()[0]))
-				{
-					var n = (IList)Activator.CreateInstance(v.GetType());
-					foreach (var e in l)
-						n.Add(e is Object eo && map.TryGetValue(eo, out var m) ? m : e);
-					f.SetValue(c, n);
-				}
-				else if (v is Array va && c is MonoBehaviour)
-					f.SetValue(c, va.Clone());
-			}
-		}
 	}
 
 	public static class Time
 	{
-		public static float deltaTime => inFixedStep ? fixedDeltaTime * 1 : scaledDelta;
+		public static float deltaTime => inFixedStep ? fixedDeltaTime : scaledDelta;
 		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
@@ -674,14 +631,11 @@ namespace UnityEngine
 	{
 		/// <summary>Art and sound are not in this checkout: a blank placeholder named after the path stands in.</summary>
 		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-		public static Object Load(string path) => Load(path, typeof(AudioClip));
 		public static Object Load(string path, Type type)
 		{
 			string name = path.Substring(path.LastIndexOf('/') + 1);
 			if (type == typeof(AudioClip))
 				return new AudioClip { name = name };
-			if (type == typeof(Sprite))
-				return Sprite.Blank(name);
 			return null;
 		}
 	}
@@ -727,13 +681,10 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Home = 278, End = 279, Menu = 319,
+		Escape = 27, O = 111, P = 112, Y = 121,
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { }
 }
 
 namespace UnityEngine.SceneManagement
@@ -741,8 +692,6 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-		public int buildIndex => 0;
-		public bool isLoaded => true;
 	}
 
 	public static class SceneManager
