@@ -18,7 +18,7 @@ namespace DG.Tweening
 
     public enum PathType { Linear }
 
-    public enum PathMode { Full3D, Sidescroller2D }
+    public enum PathMode { Sidescroller2D }
 
     public enum RotateMode { Fast }
 
@@ -39,7 +39,6 @@ namespace DG.Tweening
         internal TweenCallback onComplete, onUpdate;
         internal TweenCallback<int> onWaypointChange;
         internal bool started, killed;
-        internal Sequence owner;
         double elapsed;
 
         // Time counts float frame steps: a hair of slack keeps 60 steps of 1/60 from missing a whole second.
@@ -97,26 +96,6 @@ namespace DG.Tweening
                 killed = true;
                 Call(onComplete);
             }
-        }
-
-        /// <summary>Jumps to the end and calls OnComplete (DOKill(true), Kill(true)).</summary>
-        internal void Complete()
-        {
-            if (killed)
-                return;
-            if (TargetGone)
-            {
-                killed = true;
-                return;
-            }
-            if (!started)
-            {
-                started = true;
-                Startup();
-            }
-            Render(Length, true);
-            killed = true;
-            Call(onComplete);
         }
 
         internal virtual void KillNow()
@@ -208,7 +187,6 @@ namespace DG.Tweening
         internal void Insert(double at, Tween tween)
         {
             DOTween.tweens.Remove(tween);
-            tween.owner = this;
             lastInsert = at;
             items.Add(new KeyValuePair<double, Tween>(at, tween));
         }
@@ -252,16 +230,14 @@ namespace DG.Tweening
             return Add(new Sequence());
         }
 
-        /// <summary>Kills the tweens whose target is the given object; complete = jump to their end first.</summary>
-        public static int Kill(object targetOrId, bool complete = false)
+        /// <summary>Kills the tweens whose target is the given object.</summary>
+        public static int Kill(object targetOrId)
         {
             int count = 0;
             foreach (Tween tween in tweens.ToArray())
             {
                 if (tween.killed || !ReferenceEquals(tween.target, targetOrId))
                     continue;
-                if (complete)
-                    tween.Complete();
                 tween.KillNow();
                 count++;
             }
@@ -320,15 +296,10 @@ namespace DG.Tweening
         }
 
         internal static Tweener To(object target, Func<Vector3> get, Action<Vector3> set, Vector3 end, float duration,
-            bool snapping = false, Func<Vector3, Vector3, Vector3> fixEnd = null)
+            Func<Vector3, Vector3, Vector3> fixEnd = null)
         {
-            return To(target, get, v => set(snapping ? Snap(v) : v), end, duration,
+            return To(target, get, set, end, duration,
                 (a, b, e) => a + (b - a) * e, (a, b) => a + b, fixEnd);
-        }
-
-        static Vector3 Snap(Vector3 v)
-        {
-            return new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z));
         }
 
         /// <summary>RotateMode.Fast: each Euler angle turns the short way round.</summary>
@@ -381,16 +352,10 @@ namespace DG.Tweening
                     pos = points[reached] + (points[reached + 1] - points[reached]) * f;
                 }
                 transform.position = pos;
-                if (reached > current)
-                    for (int i = current + 1; i <= reached; i++)
-                    {
-                        current = i;
-                        tween.CallWaypoint(i);
-                    }
-                else if (reached < current)
+                for (int i = current + 1; i <= reached; i++)
                 {
-                    current = reached;
-                    tween.CallWaypoint(reached);
+                    current = i;
+                    tween.CallWaypoint(i);
                 }
             };
             return Add(tween);
@@ -519,12 +484,10 @@ namespace DG.Tweening
             return s;
         }
 
-        public static void Kill(this Tween t, bool complete = false)
+        public static void Kill(this Tween t)
         {
             if (t == null)
                 return;
-            if (complete)
-                t.Complete();
             t.KillNow();
         }
     }
@@ -534,12 +497,12 @@ namespace DG.Tweening
     {
         public static int DOKill(this Component target, bool complete = false)
         {
-            return DOTween.Kill(target, complete);
+            return DOTween.Kill(target);
         }
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
-            return DOTween.To(target, () => target.position, v => target.position = v, endValue, duration, snapping);
+            return DOTween.To(target, () => target.position, v => target.position = v, endValue, duration);
         }
 
         public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
@@ -547,7 +510,7 @@ namespace DG.Tweening
             return DOTween.To(target, () => target.position.x, x =>
             {
                 Vector3 p = target.position;
-                p.x = snapping ? Mathf.Round(x) : x;
+                p.x = x;
                 target.position = p;
             }, endValue, duration);
         }
@@ -557,14 +520,14 @@ namespace DG.Tweening
             return DOTween.To(target, () => target.position.y, y =>
             {
                 Vector3 p = target.position;
-                p.y = snapping ? Mathf.Round(y) : y;
+                p.y = y;
                 target.position = p;
             }, endValue, duration);
         }
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
-            return DOTween.To(target, () => target.localPosition, v => target.localPosition = v, endValue, duration, snapping);
+            return DOTween.To(target, () => target.localPosition, v => target.localPosition = v, endValue, duration);
         }
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
@@ -572,7 +535,7 @@ namespace DG.Tweening
             return DOTween.To(target, () => target.localPosition.x, x =>
             {
                 Vector3 p = target.localPosition;
-                p.x = snapping ? Mathf.Round(x) : x;
+                p.x = x;
                 target.localPosition = p;
             }, endValue, duration);
         }
@@ -582,7 +545,7 @@ namespace DG.Tweening
             return DOTween.To(target, () => target.localPosition.y, y =>
             {
                 Vector3 p = target.localPosition;
-                p.y = snapping ? Mathf.Round(y) : y;
+                p.y = y;
                 target.localPosition = p;
             }, endValue, duration);
         }
@@ -610,18 +573,18 @@ namespace DG.Tweening
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
             return DOTween.To(target, () => target.eulerAngles, v => target.eulerAngles = v, endValue, duration,
-                false, DOTween.ShortWay);
+                DOTween.ShortWay);
         }
 
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
             return DOTween.To(target, () => target.localEulerAngles, v => target.localEulerAngles = v, endValue, duration,
-                false, DOTween.ShortWay);
+                DOTween.ShortWay);
         }
 
         /// <summary>A linear path; OnWaypointChange gets 0 at the start, then i + 1 on reaching path[i].</summary>
         public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear,
-            PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null)
+            PathMode pathMode = PathMode.Sidescroller2D, int resolution = 10, Color? gizmoColor = null)
         {
             return DOTween.Path(target, path, duration);
         }
@@ -629,7 +592,7 @@ namespace DG.Tweening
         public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
         {
             return DOTween.To(target, () => (Vector3)target.anchoredPosition, v => target.anchoredPosition = v,
-                endValue, duration, snapping);
+                endValue, duration);
         }
 
         public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration)
