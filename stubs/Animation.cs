@@ -12,10 +12,6 @@ namespace UnityEngine
 	{
 		public string functionName;
 		public float time;
-		public string stringParameter;
-		public int intParameter;
-		public float floatParameter;
-		public AnimationEvent() { }
 		public AnimationEvent(string functionName, float time) { this.functionName = functionName; this.time = time; }
 	}
 
@@ -24,7 +20,6 @@ namespace UnityEngine
 		public float length;
 		public bool loop;
 		public AnimationEvent[] events = new AnimationEvent[0];
-		public AnimationClip() { }
 		public AnimationClip(string name, float length, params AnimationEvent[] events)
 		{
 			this.name = name;
@@ -45,23 +40,12 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		internal static readonly List<Animator> all = new List<Animator>();
-		public float speed = 1f;
 		/// <summary>The host's data: the parameter whose clip the default state plays.</summary>
 		public string defaultState;
-		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		Dictionary<string, (AnimationClip clip, StateMachineBehaviour[] behaviours)> clips = new Dictionary<string, (AnimationClip, StateMachineBehaviour[])>();
 		string playing;
 		float clock;
-
-		internal override Component CloneComponent()
-		{
-			var copy = new Animator { speed = speed, enabled = enabled, defaultState = defaultState };
-			copy.clips = clips;
-			if (all.Contains(this))
-				all.Add(copy);
-			return copy;
-		}
 
 		/// <summary>The host's data: the clip that a trigger or bool of this name plays.</summary>
 		public void AddClip(string parameter, AnimationClip clip, params StateMachineBehaviour[] behaviours)
@@ -82,8 +66,6 @@ namespace UnityEngine
 				End();
 		}
 		public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
-		public void SetFloat(string name, float value) => floats[name] = value;
-		public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0;
 		void Begin(string name)
 		{
 			if (!clips.ContainsKey(name))
@@ -111,15 +93,7 @@ namespace UnityEngine
 				if (playing != state || !gameObject.activeInHierarchy)
 					return;
 				foreach (var b in gameObject.components.OfType<MonoBehaviour>().ToList())
-				{
-					var m = Engine.FindMethod(b.GetType(), e.functionName);
-					if (m == null)
-						continue;
-					var p = m.GetParameters();
-					object arg = p.Length == 0 ? null : p[0].ParameterType == typeof(int) ? e.intParameter
-						: p[0].ParameterType == typeof(float) ? e.floatParameter : p[0].ParameterType == typeof(string) ? e.stringParameter : (object)e;
-					Engine.Call(b, e.functionName, arg);
-				}
+					Engine.Call(b, e.functionName);
 			}
 		}
 
@@ -131,7 +105,7 @@ namespace UnityEngine
 				if (a.playing == null && a.defaultState != null && a.enabled && a.gameObject.activeInHierarchy)
 					a.Begin(a.defaultState);
 				if (a.playing != null && a.enabled && a.gameObject.activeInHierarchy)
-					a.Tick(Time.deltaTime * a.speed);
+					a.Tick(Time.deltaTime);
 			}
 		}
 

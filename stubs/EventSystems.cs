@@ -16,21 +16,11 @@ namespace UnityEngine.EventSystems
 
 	public class BaseEventData { }
 
-	public struct RaycastResult
-	{
-		public GameObject gameObject;
-		public Vector3 worldPosition;
-	}
-
 	public class PointerEventData : BaseEventData
 	{
-		public enum InputButton { Left, Right, Middle }
-		public InputButton button;
-		public Vector2 position, pressPosition, delta;
-		public GameObject pointerPress, rawPointerPress, pointerDrag, pointerEnter;
-		public RaycastResult pointerCurrentRaycast, pointerPressRaycast;
+		public Vector2 pressPosition, delta;
+		public GameObject pointerPress, pointerDrag;
 		public bool dragging, eligibleForClick;
-		public int clickCount, pointerId = -1;
 	}
 
 	public class Physics2DRaycaster : Behaviour
@@ -81,7 +71,7 @@ namespace UnityEngine.EventSystems
 			var go = Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy && Handles<IPointerClickHandler>(g)
 				&& g.GetComponentInParent<UI.GraphicRaycaster>()?.enabled != false
 				&& g.transform.lossyScale.x != 0 && g.transform.lossyScale.y != 0);
-			return go != null && Execute<IPointerClickHandler>(go, new PointerEventData { position = Input.mousePosition }, (h, d) => h.OnPointerClick(d));
+			return go != null && Execute<IPointerClickHandler>(go, new PointerEventData(), (h, d) => h.OnPointerClick(d));
 		}
 	}
 
@@ -94,15 +84,13 @@ namespace UnityEngine.EventSystems
 		internal static void Reset() => data = null;
 
 		/// <summary>The topmost collider under a screen point on the main camera's raycaster layers.</summary>
-		public static GameObject RaycastTop(Vector2 screen, out Vector3 world)
+		public static GameObject RaycastTop(Vector2 screen)
 		{
-			world = Vector3.zero;
 			var cam = Camera.main;
 			var caster = cam == null ? null : cam.GetComponent<Physics2DRaycaster>();
 			if (caster == null || !caster.enabled)
 				return null;
 			var w = cam.ScreenToWorldPoint(screen);
-			world = w;
 			int mask = caster.eventMask;
 			return Physics2D.Live().Where(c => (mask & (1 << c.gameObject.layer)) != 0 && c.OverlapPoint(w))
 				.OrderByDescending(c => c.GetComponent<Renderer>()?.sortingOrder ?? c.GetComponentInParent<Renderer>()?.sortingOrder ?? 0)
@@ -115,10 +103,8 @@ namespace UnityEngine.EventSystems
 			Vector2 pos = Input.mousePosition;
 			if (Input.GetMouseButtonDown(0))
 			{
-				var over = RaycastTop(pos, out var world);
-				data = new PointerEventData { position = pos, pressPosition = pos, eligibleForClick = true, clickCount = 1 };
-				data.pointerCurrentRaycast = data.pointerPressRaycast = new RaycastResult { gameObject = over, worldPosition = world };
-				data.rawPointerPress = over;
+				var over = RaycastTop(pos);
+				data = new PointerEventData { pressPosition = pos, eligibleForClick = true };
 				data.pointerPress = ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(over, data, (h, d) => h.OnPointerDown(d))
 					?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(over);
 				data.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(over);
@@ -127,7 +113,6 @@ namespace UnityEngine.EventSystems
 			if (data == null)
 				return;
 			data.delta = pos - last;
-			data.position = pos;
 			last = pos;
 			if (data.pointerDrag != null && !data.dragging && (pos - data.pressPosition).magnitude >= pixelDragThreshold)
 			{
@@ -145,8 +130,7 @@ namespace UnityEngine.EventSystems
 			}
 			if (Input.GetMouseButtonUp(0))
 			{
-				var over = RaycastTop(pos, out var world);
-				data.pointerCurrentRaycast = new RaycastResult { gameObject = over, worldPosition = world };
+				var over = RaycastTop(pos);
 				var clicked = ExecuteEvents.GetEventHandler<IPointerClickHandler>(over);
 				if (data.pointerPress != null && data.pointerPress == clicked && data.eligibleForClick)
 					ExecuteEvents.Execute<IPointerClickHandler>(data.pointerPress, data, (h, d) => h.OnPointerClick(d));

@@ -13,12 +13,12 @@ namespace UnityEngine
 		public static implicit operator LayerMask(int v) => new LayerMask { value = v };
 	}
 
-	public class Collider2D : Behaviour
+	public abstract class Collider2D : Behaviour
 	{
 		public bool isTrigger;
 		public Vector2 offset;
 		public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>(true);
-		public virtual Bounds bounds => new Bounds(transform.TransformPoint(offset), Vector3.zero);
+		public abstract Bounds bounds { get; }
 		public virtual bool OverlapPoint(Vector2 p) => bounds.Contains(p);
 	}
 
@@ -92,10 +92,7 @@ namespace UnityEngine
 	public class Collision2D
 	{
 		public Collider2D collider { get; internal set; }
-		public Collider2D otherCollider { get; internal set; }
 		public GameObject gameObject => collider.gameObject;
-		public Transform transform => collider.transform;
-		public Rigidbody2D rigidbody => collider.attachedRigidbody;
 	}
 
 	public static class Physics2D
@@ -105,12 +102,9 @@ namespace UnityEngine
 
 		static (Collider2D, Collider2D) Key(Collider2D a, Collider2D b) => a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a);
 
-		public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore = true)
+		public static void IgnoreCollision(Collider2D a, Collider2D b)
 		{
-			if (ignore)
-				ignored.Add(Key(a, b));
-			else
-				ignored.Remove(Key(a, b));
+			ignored.Add(Key(a, b));
 		}
 
 		internal static IEnumerable<Collider2D> Live() =>
@@ -173,9 +167,9 @@ namespace UnityEngine
 			}
 			else
 			{
-				Engine.Send(a.gameObject, "OnCollision" + phase + "2D", new Collision2D { collider = b, otherCollider = a }, false);
+				Engine.Send(a.gameObject, "OnCollision" + phase + "2D", new Collision2D { collider = b }, false);
 				if (b && a)
-					Engine.Send(b.gameObject, "OnCollision" + phase + "2D", new Collision2D { collider = a, otherCollider = b }, false);
+					Engine.Send(b.gameObject, "OnCollision" + phase + "2D", new Collision2D { collider = a }, false);
 			}
 		}
 	}

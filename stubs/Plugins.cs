@@ -41,8 +41,8 @@ public class BaseFinger { }
 /// <summary>The touch package's gesture names.</summary>
 public class EasyTouch
 {
-	public enum GestureType { Tap, Drag, Swipe, None, LongTap, Pinch, Twist, Cancel, Acquisition }
-	public enum SwipeDirection { None, Left, Right, Up, Down, UpLeft, UpRight, DownLeft, DownRight, Other, All }
+	public enum GestureType { }
+	public enum SwipeDirection { }
 }
 
 namespace UnityEngine.SocialPlatforms { internal static class Namespace { } }

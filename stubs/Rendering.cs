@@ -53,7 +53,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		public string sortingLayerName = "Default";
 		public int sortingOrder;
-		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 	}
 
 	public class SpriteRenderer : Renderer
@@ -62,7 +61,7 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public bool flipX, flipY;
 
-		public override Bounds bounds
+		public Bounds bounds
 		{
 			get
 			{
@@ -76,33 +75,21 @@ namespace UnityEngine
 		}
 	}
 
-	public class Texture2D : Object
-	{
-		public int width { get; }
-		public int height { get; }
-		public Texture2D(int width, int height)
-		{
-			this.width = width;
-			this.height = height;
-		}
-	}
-
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
 		public float pixelsPerUnit { get; private set; }
 		internal Vector2 pivot01;
 		public Bounds bounds => new Bounds(new Vector3((0.5f - pivot01.x) * rect.width, (0.5f - pivot01.y) * rect.height) / pixelsPerUnit,
 			new Vector3(rect.width, rect.height) / pixelsPerUnit);
 
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) =>
-			new Sprite { texture = texture, rect = rect, pivot01 = pivot, pixelsPerUnit = pixelsPerUnit };
+		public static Sprite Create(Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) =>
+			new Sprite { rect = rect, pivot01 = pivot, pixelsPerUnit = pixelsPerUnit };
 
 		/// <summary>Blank art: a 100 pixel square at 100 pixels a unit, pivot in the middle.</summary>
 		public static Sprite Blank(string name, float width = 1, float height = 1)
 		{
-			var s = Create(new Texture2D((int)(width * 100), (int)(height * 100)), new Rect(0, 0, width * 100, height * 100), new Vector2(0.5f, 0.5f));
+			var s = Create(new Rect(0, 0, width * 100, height * 100), new Vector2(0.5f, 0.5f));
 			s.name = name;
 			return s;
 		}
@@ -121,9 +108,8 @@ namespace UnityEngine
 
 		public struct MinMaxCurve
 		{
-			public float constantMax, constantMin;
-			public float constant { get => constantMax; set => constantMax = constantMin = value; }
-			public MinMaxCurve(float c) { constantMax = constantMin = c; }
+			public float constantMax;
+			public MinMaxCurve(float c) { constantMax = c; }
 			public static implicit operator MinMaxCurve(float c) => new MinMaxCurve(c);
 		}
 
@@ -133,7 +119,6 @@ namespace UnityEngine
 			internal MainModule(ParticleSystem ps) { this.ps = ps; }
 			public float duration { get => ps.duration; set => ps.duration = value; }
 			public bool loop { get => ps.loop; set => ps.loop = value; }
-			public MinMaxCurve startLifetime { get => ps.lifetime; set => ps.lifetime = value.constantMax; }
 		}
 
 		public struct EmissionModule
@@ -169,8 +154,6 @@ namespace UnityEngine
 					c.Stop(false);
 		}
 
-		public void Clear(bool withChildren = true) => stoppedAt = float.NegativeInfinity;
-
 		/// <summary>Alive while it emits, and for a particle's lifetime after its last emission.</summary>
 		public bool IsAlive(bool withChildren = true)
 		{
@@ -205,11 +188,11 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public bool loop, mute, playOnAwake;
+		public bool loop;
 		float startedAt;
 		bool playing;
 
-		bool audible => !mute && volume > 0 && enabled && gameObject.activeInHierarchy;
+		bool audible => volume > 0 && enabled && gameObject.activeInHierarchy;
 		public bool isPlaying => playing && (loop || Time.unscaledTime - startedAt < (clip == null ? 0 : clip.length) - 1e-4f);
 
 		public void Play()
@@ -231,9 +214,7 @@ namespace UnityEngine
 
 		internal override void ActiveChanged(bool on)
 		{
-			if (on && playOnAwake)
-				Play();
-			else if (!on)
+			if (!on)
 				playing = false;
 		}
 	}

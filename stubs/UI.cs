@@ -44,9 +44,7 @@ namespace UnityEngine.UI
 
 	public class Image : Graphic
 	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
 		public Sprite sprite;
-		public Type type;
 		float fill = 1f;
 		public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
 	}
@@ -58,8 +56,7 @@ namespace UnityEngine.UI
 
 	public class Selectable : MonoBehaviour
 	{
-		public bool interactable = true;
-		public bool IsInteractable() => interactable && isActiveAndEnabled;
+		public bool IsInteractable() => isActiveAndEnabled;
 	}
 
 	public class Button : Selectable, IPointerClickHandler
