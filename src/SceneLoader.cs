@@ -1,4 +1,3 @@
-using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -41,22 +40,11 @@ namespace OBTAVEL_Prototype
 		}
 
 		/// <summary>
-		/// Loads the scene named after the value, after delay seconds of game time; a delay of zero
-		/// or less loads it at once.
+		/// Loads the scene named after the value at once (every caller passes or leaves the delay -1).
 		/// </summary>
 		public void SwitchToScene(Scenes scene, TransitionMethod method = TransitionMethod.Default, float delay = -1)
 		{
-			if (delay > 0)
-				StartCoroutine(LoadAfter(scene.ToString(), delay));
-			else
-				SceneManager.LoadScene(scene.ToString());
-		}
-
-		IEnumerator LoadAfter(string sceneName, float delay)
-		{
-			yield return new WaitForSeconds(delay);
-
-			SceneManager.LoadScene(sceneName);
+			SceneManager.LoadScene(scene.ToString());
 		}
 	}
 }
