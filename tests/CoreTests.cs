@@ -1,5 +1,5 @@
 // Issue 2's jobs, through the engine stand-in's own frame loop: level progress, the ads hub, delayed calls, a message
-// on screen and particle effects that end.
+// on screen and particle effects that end; and an animator's bool set on enable (AnimatorStart, in no scene).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -82,5 +82,21 @@ public class CoreTests : GameTest
 		Assert.False(kept.activeSelf);
 		Assert.False(kept == null);
 		Assert.True(gone == null);
+	}
+
+	[Fact]
+	public void AnimatorStartSetsItsBoolOnEveryEnable()
+	{
+		var go = new GameObject("animated");
+		go.SetActive(false);
+		var animator = go.AddComponent<Animator>();
+		go.AddComponent<AnimatorStart>().AnimName = "IsOpened";
+		Assert.False(animator.GetBool("IsOpened"));
+		go.SetActive(true);
+		Assert.True(animator.GetBool("IsOpened"));
+		animator.SetBool("IsOpened", false);
+		go.SetActive(false);
+		go.SetActive(true);
+		Assert.True(animator.GetBool("IsOpened"));
 	}
 }

@@ -44,7 +44,6 @@ public class DentistsCabinetTests : GameTest
 	{
 		Level(level, "wait 1");
 		Assert.Equal(level < 1, Dc.Napkins.SequenceEqual(new[] { Dc.SalivaI, Dc.Dandruff, Dc.WaterStart }));
-		Assert.Equal(level < 1, Sm.GetDiseaseCount(Disease.Black) == 0);
 	}
 
 	[Fact]

@@ -76,14 +76,6 @@ public class MainMenuTests : GameTest
 	}
 
 	[Fact]
-	public void ButtonsClickAndVibrate()
-	{
-		Start("MainMenu");
-		Play("click Like");
-		Assert.True(Saw("play Button - Click") && Saw("vibrate"));
-	}
-
-	[Fact]
 	public void LanguageIsChosenShownAndKept()
 	{
 		var changed = new List<Languages.Language>();
@@ -101,10 +93,11 @@ public class MainMenuTests : GameTest
 	}
 
 	[Fact]
-	public void LikeOpensStore()
+	public void LikeClicksVibratesAndOpensStore()
 	{
 		Start("MainMenu");
 		Play("click Like");
+		Assert.True(Saw("play Button - Click") && Saw("vibrate"));
 		Assert.True(Saw("open market://details?id=" + Application.bundleIdentifier));
 	}
 
