@@ -86,13 +86,15 @@ public class Brackets : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         {
             Drawers[i].sortingOrder += 10;
         }
-        if (StateController.State != InstrumentsStates.Disabled)
-            StateController.State = InstrumentsStates.Moving;
-        else return;
-
+        // Reset before the Disabled check, so a disabled piece also follows the pointer for 0.7 s
+        // from this drag's start.
         haveToReturn = false;
 
         test = 0f;
+
+        if (StateController.State != InstrumentsStates.Disabled)
+            StateController.State = InstrumentsStates.Moving;
+        else return;
 
         Shadow.enabled = false;
         Shadow2.enabled = false;
@@ -140,7 +142,15 @@ public class Brackets : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
     public void OnEndDrag(PointerEventData eventData)
     {
         if (StateController.State == InstrumentsStates.Disabled)
+        {
+            // A disabled piece let go before its 0.7 s is sent back too, which lowers its order.
+            if (!haveToReturn)
+            {
+                haveToReturn = true;
+                Back();
+            }
             return;
+        }
         if (haveToReturn)
             return;
         // Stops any tween still running on the piece before it is returned.
@@ -159,8 +169,10 @@ public class Brackets : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
     public void Back()
     {
         // onRoad stays true until the move tween completes; scale and rotation tweens run
-        // alongside it for the same 1 s.
+        // alongside it for the same 1 s. The collider stays off meanwhile, so the piece cannot be
+        // grabbed mid-return.
         onRoad = true;
+        GetComponent<Collider2D>().enabled = false;
 
         transform.DOLocalMove(startPosition, 1f).OnComplete(() =>
             {
@@ -171,6 +183,7 @@ public class Brackets : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
                     Drawers[i].sortingOrder -= 10;
                 }
                 onRoad = false;
+                GetComponent<Collider2D>().enabled = true;
             });
 
         transform.DOScale(StartScale * Vector3.one, 1f);

@@ -192,6 +192,21 @@ public class DentistsCabinetTests : GameTest
 	}
 
 	[Fact]
+	public void ABracePieceLetGoOffTheTeethFliesBackOnce()
+	{
+		Level(2);
+		Sm.ShowBrackets();
+		Play("wait 3");
+		var piece = GameObject.Find("Brace1").GetComponent<Brackets>();
+		int order = piece.Drawers[0].sortingOrder;
+		var home = piece.transform.position;
+		// Grabbed again on its way back, it is not raised twice.
+		Play("drag Brace1 -6,2 0.5\nwait 0.3\ndrag Brace1 -6,3 0.3\nwait 2");
+		Assert.Equal(order, piece.Drawers[0].sortingOrder);
+		Assert.Equal(home, piece.transform.position);
+	}
+
+	[Fact]
 	public void RestartLoadsTheSceneAfresh()
 	{
 		Level(2, "wait 1\nclick Restart\nwait 3");
