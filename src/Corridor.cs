@@ -176,10 +176,9 @@ public class Corridor : MonoBehaviour
     {
         if (!PeppasControllerCorridor.Instance.IsGoingToLift)
         {
-            if (MaxObstaclesToLoose >= 0)
+            if (MaxObstaclesToLoose > 0)
             {
-                // index is the heart being removed; when MaxObstaclesToLoose is 0, index is -1 and
-                // Health[-1] throws.
+                // index is the heart being removed; with no hearts left there is none to remove.
                 var index = MaxObstaclesToLoose - 1;
                 Health[index].GetComponent<RectTransform>().DOScale(1.12f, .5f).OnComplete(delegate
                 {

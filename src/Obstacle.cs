@@ -141,9 +141,9 @@ public class Obstacle : MonoBehaviour
         transform.position = startPosition;
         if(type == ObsType.Crutch) transform.DOKill();
 
-        // This calls SetRelativeSpeed when Corridor.IsRelativeSpeed is false.
+        // A reset while the corridor is not scrolling takes the speed without the scroll term.
         if (!Corridor.Instance.IsRelativeSpeed)
-            SetRelativeSpeed();
+            SetNonRelativeSpeed();
     }
 
     public void ResetPosition()
