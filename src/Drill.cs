@@ -4,6 +4,8 @@ using UnityEngine.EventSystems;
 
 public class Drill : BaseInstrument
 {
+    private Tween workingSoundCall;
+
     public override void BlackLightShow()
     {
         SpawnManager.Instance.PlayCariesParticles();
@@ -31,17 +33,20 @@ public class Drill : BaseInstrument
 
     public override void PlaySound()
     {
-        // Plays the intro sound, then loops the working sound once the intro's length has elapsed.
+        // Plays the intro sound, then loops the working sound once the intro's length has elapsed,
+        // unless ReleaseSound comes first.
         AudioController.ReleaseSounds();
         AudioController.PlaySound(InstrumentsSong);
 
-        DOVirtual.DelayedCall(AudioController.GetSoundLength(InstrumentsSong), () => {
+        workingSoundCall = DOVirtual.DelayedCall(AudioController.GetSoundLength(InstrumentsSong), () => {
             AudioController.PlaySoundLoop(InstrumentsSound);
         });
     }
     public override void ReleaseSound()
     {
-        // Stops the looped sound, the intro and the low drill, whichever are playing.
+        // Stops the looped sound, the intro and the low drill, whichever are playing, and the
+        // working sound still waiting for the intro to end.
+        workingSoundCall.Kill();
         AudioController.ReleaseSounds();
 
         if (AudioController.IsSoundPlaying(InstrumentsSound))

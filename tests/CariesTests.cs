@@ -81,6 +81,10 @@ public class CariesTests : GameTest
 		Minigame(1);
 		int tooth = Sm.CariesIndexes[0];
 		var caries = GameObject.Find("Caries");
+		// Picked up and put down before its starting sound ends: the working sound does not follow.
+		Play("down Drill\nmove 0,3 0.1\nup\nwait 2");
+		Assert.True(Saw("play drill_start"));
+		Assert.False(Saw("play drill"));
 		// The drill lying in its tray drills nothing that passes under it.
 		var spot = caries.transform.position;
 		caries.transform.position = Dc.Drill.GetComponentInChildren<DrillsHead>().transform.position;
