@@ -107,43 +107,43 @@ public class RangChange : MonoBehaviour
     private void Update()
     {
         // This runs every frame while XP equals a threshold, so the sprite and key are rewritten
-        // repeatedly.
+        // repeatedly; each threshold is the first XP of its rank's band in Start.
         if (PlayerPrefs.GetInt("RangXP") == 100) 
         {
             rangMain.sprite = rang1;
             PlayerPrefs.SetInt("Rang_" + 0, 0);
         }
-        else if (PlayerPrefs.GetInt("RangXP") == 200)
+        else if (PlayerPrefs.GetInt("RangXP") == 300)
         {
             rangMain.sprite = rang2;
             PlayerPrefs.SetInt("Rang_" + 1, 1);
         }
-        else if (PlayerPrefs.GetInt("RangXP") == 500)
+        else if (PlayerPrefs.GetInt("RangXP") == 600)
         {
             rangMain.sprite = rang3;
             PlayerPrefs.SetInt("Rang_" + 2, 2);
         }
-        else if (PlayerPrefs.GetInt("RangXP") == 900)
+        else if (PlayerPrefs.GetInt("RangXP") == 1000)
         {
             rangMain.sprite = rang4;
             PlayerPrefs.SetInt("Rang_" + 3, 3);
         }
-        else if (PlayerPrefs.GetInt("RangXP") == 1400)
+        else if (PlayerPrefs.GetInt("RangXP") == 1500)
         {
             rangMain.sprite = rang5;
             PlayerPrefs.SetInt("Rang_" + 4, 4);
         }
-        else if (PlayerPrefs.GetInt("RangXP") == 2000)
+        else if (PlayerPrefs.GetInt("RangXP") == 2100)
         {
             rangMain.sprite = rang6;
             PlayerPrefs.SetInt("Rang_" + 5, 5);
         }
-        else if (PlayerPrefs.GetInt("RangXP") == 2700)
+        else if (PlayerPrefs.GetInt("RangXP") == 2800)
         {
             rangMain.sprite = rang7;
             PlayerPrefs.SetInt("Rang_" + 6, 6);
         }
-        else if (PlayerPrefs.GetInt("RangXP") == 3400)
+        else if (PlayerPrefs.GetInt("RangXP") == 3500)
         {
             rangMain.sprite = rang8;
             PlayerPrefs.SetInt("Rang_" + 7, 7);
@@ -158,11 +158,12 @@ public class RangChange : MonoBehaviour
             fillAmount = 0;
             sizeFilling = 0;
         }
-        // isRangShow is a static one-shot flag. The 100 XP is added in memory and is saved only
-        // once the bar fills.
+        // isRangShow is a static one-shot flag. The 100 XP is added and saved at once, as the fill
+        // is saved while it grows.
         if (isRangShow)
         {
             rangXP = rangXP + 100;
+            RangXP();
             RangWindowShow();
             StartCoroutine(RangFilling());
             isRangShow = false;

@@ -101,10 +101,11 @@ public class CabinetTests : GameTest
 		Play("wait 5");
 		var rang = Object.FindObjectOfType<RangChange>();
 		Assert.Equal(1, rang.rangWindow.localScale.x, 3);
-		Assert.Equal(0, PlayerPrefs.GetInt("RangXP"));
+		// The XP is kept before the bar has filled.
+		Assert.Equal(100, PlayerPrefs.GetInt("RangXP"));
+		Assert.True(rang.rangBarFilling.fillAmount < 1);
 		Play("wait 0.8");
 		Assert.True(rang.rangBarFilling.fillAmount >= 1);
-		Assert.Equal(100, PlayerPrefs.GetInt("RangXP"));
 		Assert.Equal(rang.rang1, rang.rangMain.sprite);
 		Play("wait 0.5");
 		Assert.True(rang.rangMain.transform.localScale.x > 1);
@@ -113,9 +114,9 @@ public class CabinetTests : GameTest
 	[Fact]
 	public void EachCureFillsOneStepOfTheRanksBand()
 	{
-		PlayerPrefs.SetInt("RangXP", 300);
+		PlayerPrefs.SetInt("RangXP", 400);
 		PlayerPrefs.SetFloat("Filling", 0.34f);
-		foreach (int xp in new[] { 300, 400 })
+		foreach (int xp in new[] { 500, 600 })
 		{
 			Start("Cabinet");
 			new GameObject("Patient").AddComponent<Patient>().GoAway();
