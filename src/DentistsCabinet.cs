@@ -242,8 +242,8 @@ public class DentistsCabinet : MonoBehaviour
                 int randomToothIndex = 0;
                 randomToothIndex = Random.Range(0, Tooths.Count);
                 
-                // A random pick that lands on a listed tooth leaves that slot empty instead of
-                // retrying.
+                // A random pick that lands on a listed tooth, or on one already picked, leaves that
+                // slot empty instead of retrying.
                 if (randomLastImplantIndexes.Contains(randomToothIndex))
                 {
                     continue;
@@ -255,6 +255,8 @@ public class DentistsCabinet : MonoBehaviour
                 Tooths[randomToothIndex].Implant.GetComponent<ImplantMovable>().ResetRotation();
                 // Untagged, so decoys are told apart from the implants that belong to black teeth.
                 Tooths[randomToothIndex].Implant.tag = "Untagged";
+                // A tooth whose implant is a decoy already is not picked again.
+                randomLastImplantIndexes.Add(randomToothIndex);
             }
         }
     }
@@ -455,7 +457,8 @@ public class DentistsCabinet : MonoBehaviour
 
         for (int i = 0; i < Napkins.Count; i++)
         {
-            Napkins[i].DOMove(Napkins[i].GetComponent<GR_Alignment>().StartPosition, 2.5f).SetEase(Ease.InOutBack);
+            if (Napkins[i] == napkin)
+                Napkins[i].DOMove(Napkins[i].GetComponent<GR_Alignment>().StartPosition, 2.5f).SetEase(Ease.InOutBack);
         }
 
     }

@@ -30,6 +30,7 @@ public class Price : MonoBehaviour
 	[HideInInspector]
 	public bool LastPhrase;
 	Dictionary<Disease, int> SpawnedDesease;
+	IEnumerator saying;
 
 	void Awake()
 	{
@@ -199,7 +200,8 @@ public class Price : MonoBehaviour
 
 	public void StartToSay()
 	{
-		StartCoroutine(Saying());
+		saying = Saying();
+		StartCoroutine(saying);
 	}
 
 	public void StopToSay()
@@ -208,8 +210,9 @@ public class Price : MonoBehaviour
 		{
 			return;
 		}
-		// LastPhrase blocks this once the whole bill has been read.
-		StopCoroutine(Saying());
+		// LastPhrase blocks this once the whole bill has been read; the reading that runs is stopped.
+		if (saying != null)
+			StopCoroutine(saying);
 		AudioController.ReleaseSounds();
 		AudioController.PlaySound("hp-63");
 	}

@@ -27,6 +27,10 @@ public class SettingsPanel : MonoBehaviour, IExternalLink, IExternalLinkBuilder,
 	public void OnEnable(){
 		CanvasBlocker.OnClick += OnBlockerClick;
 
+		// A panel still shown registers its link again, as OnDisable took it away.
+		if (pannel_shown)
+			CreateLink ();
+
 
 	}
 	
@@ -51,6 +55,10 @@ public class SettingsPanel : MonoBehaviour, IExternalLink, IExternalLinkBuilder,
 		if (use_tween) {
 
 
+			// A running slide is stopped, so two never fight and its completion is not left over;
+			// the instant close's zero scale is undone.
+			pannel.DOKill();
+			pannel.localScale = Vector3.one;
 			// Objects are activated before sliding in but deactivated only after the slide out
 			// ends, so the panel stays visible while leaving.
 			if (pannel_shown)
@@ -64,8 +72,8 @@ public class SettingsPanel : MonoBehaviour, IExternalLink, IExternalLinkBuilder,
 		}
 		else
 		{
-			// Without a tween the panel is scaled to zero instead of moved, and it must be scaled
-			// back to one before the next show.
+			// Without a tween the panel is scaled to zero instead of moved; the next show scales it
+			// back to one.
 			pannel.localScale = pannel_shown ? Vector3.one : Vector3.zero;
 		ActivatePanelObjects (pannel_shown);
 		}

@@ -128,7 +128,7 @@ public class Spray : MonoBehaviour, IEventSystemHandler, IBeginDragHandler, IDra
 		{
 			base.transform.localScale = this.MovingScale * Vector3.one;
 		}
-		base.transform.localRotation = Quaternion.Euler(0f, 0f, this.MovingRotation);
+		base.transform.localRotation = Quaternion.Euler(0f, 0f, (CameraAspectBehaviour.Aspect == Aspects.iPad) ? this.MovingRotationIPad : this.MovingRotation);
 		SpriteRenderer[] drawers = this.Drawers;
 		for (int i = 0; i < drawers.Length; i++)
 		{
@@ -177,11 +177,17 @@ public class Spray : MonoBehaviour, IEventSystemHandler, IBeginDragHandler, IDra
 		{
 			AudioController.StopSound("spraying");
 		}
+		this.particles.GetComponent<ParticleSystem>().Stop();
 		if (this.StateController.State == InstrumentsStates.Disabled)
 		{
+			// Disabled during the drag and let go before its 0.7 s: sent back as OnDrag would.
+			if (!this.haveToReturn)
+			{
+				this.haveToReturn = true;
+				this.Back();
+			}
 			return;
 		}
-		this.particles.GetComponent<ParticleSystem>().Stop();
 		// A return already started by OnDrag is not started again.
 		if (this.haveToReturn)
 		{

@@ -59,12 +59,13 @@ public class Syringe : BaseInstrument, IPointerDownHandler, IEventSystemHandler
 
 	private void Completed()
 	{
-		// Skipped if the syringe already went back, so the target is never processed twice.
+		// Skipped if the syringe already went back, so the target is never processed twice; the
+		// syringe may inject again either way.
+		this.CanTreat = true;
 		if (this.StateController.State == InstrumentsStates.AtStart)
 		{
 			return;
 		}
-		this.CanTreat = true;
 		this.StateController.State = InstrumentsStates.AtStart;
 		this.SetStartRotation();
 		this.Piston.InjectionComplete();
