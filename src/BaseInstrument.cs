@@ -136,14 +136,6 @@ public class BaseInstrument : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
             lastTouchPosition = Input.mousePosition;
         }
 
-        foreach (SpriteRenderer drawer in Drawers)
-        {
-            // Moves the tool above everything while it is dragged. Back undoes this with -10, so
-            // every drag that raises it must end in Back or the order keeps climbing.
-            drawer.sortingOrder += 10;
-            drawer.sortingLayerName = "God";
-        }
-
         if (gameObject.tag == "Syringe")
         {
             // Picking up the syringe disables every other instrument (index 0 is skipped). Indices
@@ -164,6 +156,15 @@ public class BaseInstrument : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
         if (StateController.State == InstrumentsStates.OnMouth && (gameObject.tag == "Syringe" || gameObject.tag == "Nippers"))
         {
             return;
+        }
+
+        foreach (SpriteRenderer drawer in Drawers)
+        {
+            // Moves the tool above everything while it is dragged. Back undoes this with -10, so
+            // every drag that raises it must end in Back or the order keeps climbing; a tool left
+            // on the mouth is not raised again.
+            drawer.sortingOrder += 10;
+            drawer.sortingLayerName = "God";
         }
 
         if (StateController.State != InstrumentsStates.Disabled)

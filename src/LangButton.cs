@@ -56,8 +56,10 @@ public class LangButton : MonoBehaviour {
 	
 	void OnEnable()
 	{
-		// Only changes while enabled are tracked; Start sets the initial icon.
+		// Changes while enabled are tracked; a change while disabled is caught up here, and Start
+		// sets the initial icon.
 		Languages.OnLangChange += SetSprite;
+		SetSprite (Languages.GetLanguage ());
 	}
 	
 	void OnDisable()

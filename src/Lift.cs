@@ -58,7 +58,7 @@ public class Lift : MonoBehaviour
         AudioController.PlaySound("Индикатор этажей");
         StageIndicator.localPosition = new Vector2(-4.465f, 1.62f);
         yield return new WaitForSeconds(0.5f);
-        DoorIndicator.GetComponent<SpriteRenderer>().color = new Color(0, 128, 0, 112);
+        DoorIndicator.GetComponent<SpriteRenderer>().color = new Color32(0, 128, 0, 112);
         DoorIndicator.localPosition = new Vector2(-4.079f, -1.081f);
         AudioController.PlaySound("Zelenaya knopka");
         yield return new WaitForSeconds(2f);

@@ -6,6 +6,7 @@ public class MessageManager : MonoBehaviour
 {
     public Text MessageText;
     public static MessageManager Instance;
+    private Tween hideCall;
 
 	private void Awake()
 	{
@@ -13,7 +14,7 @@ public class MessageManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Each call schedules its own hide; an earlier call's timer can hide a newer message early.
+	/// Each call schedules its own hide and cancels the one of the message before.
 	/// </summary>
 	public void ShowMessage(string text, float time)
 	{
@@ -21,7 +22,8 @@ public class MessageManager : MonoBehaviour
 		MessageText.text = text;
 
 		// прячем текст
-		DOVirtual.DelayedCall(time, () =>
+		hideCall.Kill();
+		hideCall = DOVirtual.DelayedCall(time, () =>
 		{
 			MessageText.enabled = false;
 		});

@@ -12,8 +12,8 @@ public class NippersHead : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D coll)
     {
-        // The tag is expected as "Tooth_N"; tags under five characters throw here.
-        s = coll.tag.Substring(0, 5);
+        // The tag is expected as "Tooth_N"; a shorter tag is compared whole.
+        s = coll.tag.Substring(0, System.Math.Min(5, coll.tag.Length));
         if (coll.gameObject.layer == 25 && s == "Tooth" && !IsOnTooth && coll.GetComponent<Tooth>().IsBlack)
         {
             if (!coll.GetComponent<Tooth>().ISBadGum)

@@ -31,9 +31,9 @@ public static class ProgressManager
     }
     public static void SetLevel(int level)
     {
-        // With no stored key, the requested level is ignored and 1 is stored.
+        // With no stored key or with one, the requested level is stored.
         if (!PlayerPrefs.HasKey("Level"))
-            PlayerPrefs.SetInt("Level", 1);
+            PlayerPrefs.SetInt("Level", level);
         else
             PlayerPrefs.SetInt("Level", level);
         Save();

@@ -28,6 +28,12 @@ public class SealMaterial : MonoBehaviour
 
 	public void IndicateSeal()
 	{
+		// A pulse still showing is stopped first, so its enlarged scale is not taken as the rest
+		// size.
+		if (this.Indicator.GetComponent<SpriteRenderer>().enabled)
+		{
+			this.StopIndicateSeal();
+		}
 		// The scale is recaptured on every call, so after DecreaseSize the reset uses the shrunk
 		// size.
 		this.startIndicatorScale = this.Indicator.transform.localScale;

@@ -46,6 +46,9 @@ public class SealProbe : BaseInstrument
 
 	public void Indicate()
 	{
+		// A pulse still running is stopped first, so its stretched scale is not taken as the rest
+		// size.
+		this.StopIndicate();
 		this.startIndicatorScale = this.Indicator.transform.localScale;
 		this.Indicator.GetComponent<SpriteRenderer>().enabled = true;
 		// Only X is pulsed, five loops of 0.5 s each.

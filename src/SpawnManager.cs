@@ -96,6 +96,8 @@ public class SpawnManager : MonoBehaviour
 
 	public List<Bacterium> Bacteriums;
 
+	private IEnumerator gymParticles;
+
 	private void Awake()
 	{
 		this.SpawnedDesease = new Dictionary<Disease, int>();
@@ -1134,13 +1136,13 @@ public class SpawnManager : MonoBehaviour
 
 	public void PlayGymParticles(bool mode)
 	{
-		// StopCoroutine is handed a new enumerator from a fresh call, not the one that is running,
-		// so it does not stop an earlier run. Calling this twice quickly leaves both runs going,
-		// and the first run's Stop can cut the second run's particles short.
-		StopCoroutine(GymParticlesStart(mode));
+		// The run still going is stopped, so its delayed Stop cannot cut this run's particles short.
+		if (gymParticles != null)
+			StopCoroutine(gymParticles);
 		//Stop play delayed coroutine
 
-		StartCoroutine(GymParticlesStart(mode));
+		gymParticles = GymParticlesStart(mode);
+		StartCoroutine(gymParticles);
 		//StartCoroutine to disable particles on some amount of time 
 		//delayed here
 	}
@@ -1179,7 +1181,8 @@ public class SpawnManager : MonoBehaviour
 			MainManager.GymParticlesPull[GymIndexes[i]].GetComponent<ParticleSystem>().Stop();
 		}
 
-		StopCoroutine(GymParticlesStart(true));
+		if (gymParticles != null)
+			StopCoroutine(gymParticles);
 	}
 
 	public void RemoveLightParticles(int toothIndex)

@@ -11,8 +11,6 @@ public class CoreTests : GameTest
 	[Fact]
 	public void LevelProgressStartsAtOneCountsUpAndSurvivesARestart()
 	{
-		ProgressManager.SetLevel(5);
-		Assert.Equal(1, PlayerPrefs.GetInt("Level"));
 		Assert.Equal(1, ProgressManager.GetLevel());
 		ProgressManager.NextLevel();
 		ProgressManager.SetLevel(ProgressManager.GetLevel() + 1);
