@@ -41,7 +41,7 @@ public class BaseInstrument : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
     [HideInInspector]
     public Vector3 startPosition;
 
-    private Vector3 temp;
+    private Vector3 newPosition;
     [HideInInspector]
     public Vector2 startPointerPos;
     [HideInInspector]
@@ -287,11 +287,11 @@ public class BaseInstrument : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
                 if (currentPointerPos.y < startPointerPos.y)
                 {
                     startPointerPos = currentPointerPos;
-                    temp.Set(transform.position.x, transform.position.y - 0.02f, 0f);
-                    transform.position = temp;
+                    newPosition.Set(transform.position.x, transform.position.y - 0.02f, 0f);
+                    transform.position = newPosition;
 
-                    temp.Set(TreatedTooth.position.x, TreatedTooth.position.y - 0.02f, 0f);
-                    TreatedTooth.position = temp;
+                    newPosition.Set(TreatedTooth.position.x, TreatedTooth.position.y - 0.02f, 0f);
+                    TreatedTooth.position = newPosition;
                 }
             }
             else
@@ -299,11 +299,11 @@ public class BaseInstrument : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
                 if (currentPointerPos.y > startPointerPos.y)
                 {
                     startPointerPos = currentPointerPos;
-                    temp.Set(transform.position.x, transform.position.y + 0.02f, 0f);
-                    transform.position = temp;
+                    newPosition.Set(transform.position.x, transform.position.y + 0.02f, 0f);
+                    transform.position = newPosition;
 
-                    temp.Set(TreatedTooth.position.x, TreatedTooth.position.y + 0.02f, 0f);
-                    TreatedTooth.position = temp;
+                    newPosition.Set(TreatedTooth.position.x, TreatedTooth.position.y + 0.02f, 0f);
+                    TreatedTooth.position = newPosition;
                 }
             }
         }

@@ -43,7 +43,7 @@ public class Brackets : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
     [HideInInspector]
     public Vector2 currentPointerPos;
 
-    private float test;
+    private float dragTime;
 
     private float dragDistance;
     private bool haveToReturn;
@@ -74,7 +74,7 @@ public class Brackets : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         // Counts time since the drag began; a disabled piece keeps following the pointer for 0.7 s
         // before it is sent back.
         if(!haveToReturn)
-            test += Time.deltaTime;
+            dragTime += Time.deltaTime;
     }
 
     public void OnBeginDrag(PointerEventData eventData)
@@ -90,7 +90,7 @@ public class Brackets : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         // from this drag's start.
         haveToReturn = false;
 
-        test = 0f;
+        dragTime = 0f;
 
         if (StateController.State != InstrumentsStates.Disabled)
             StateController.State = InstrumentsStates.Moving;
@@ -124,7 +124,7 @@ public class Brackets : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
                 // the tween.
                 if (haveToReturn)
                     return;
-                if (test > 0.7f)
+                if (dragTime > 0.7f)
                 {
                     haveToReturn = true;
                     Back();

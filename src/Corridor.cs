@@ -101,7 +101,7 @@ public class Corridor : MonoBehaviour
 
 
         // Start position of the head indicator, the left end of the Lerp toward Finish.
-        test = HeadIndicator.position;
+        headIndicatorStart = HeadIndicator.position;
         
         meetingContainer = new List<Obstacle>();
         obstaclesActive = new List<Transform>();
@@ -128,7 +128,7 @@ public class Corridor : MonoBehaviour
 
         AudioController.SetMusicVolume(0.4f);
     }
-    Vector3 test;
+    Vector3 headIndicatorStart;
 
     /// <summary>
     /// Update is called every frame, if the MonoBehaviour is enabled.
@@ -144,7 +144,7 @@ public class Corridor : MonoBehaviour
                 ProgressBar.fillAmount = 1f - (traveledDistance / DistanceToComplete);
                 // Progress fraction t = traveled / DistanceToComplete, e.g. 3 of 10 gives t = 0.3,
                 // bar fill 0.7 and indicator 30% of the way.
-                HeadIndicator.position = new Vector3(Mathf.Lerp(test.x, Finish.position.x, traveledDistance / DistanceToComplete), HeadIndicator.position.y, HeadIndicator.position.z);
+                HeadIndicator.position = new Vector3(Mathf.Lerp(headIndicatorStart.x, Finish.position.x, traveledDistance / DistanceToComplete), HeadIndicator.position.y, HeadIndicator.position.z);
 
             }
             // The win flag is raised at 37% of DistanceToComplete; after that the second branch
@@ -155,7 +155,7 @@ public class Corridor : MonoBehaviour
         {
             Peppa.Walk(ref traveledDistance);
             ProgressBar.fillAmount = 1f - (traveledDistance / DistanceToComplete);
-            HeadIndicator.position = new Vector3(Mathf.Lerp(test.x, Finish.position.x, traveledDistance / DistanceToComplete), HeadIndicator.position.y, HeadIndicator.position.z);
+            HeadIndicator.position = new Vector3(Mathf.Lerp(headIndicatorStart.x, Finish.position.x, traveledDistance / DistanceToComplete), HeadIndicator.position.y, HeadIndicator.position.z);
         }
     }
 

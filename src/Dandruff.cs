@@ -59,13 +59,14 @@ public class Dandruff : MonoBehaviour, IPointerDownHandler
         gameObject.layer = 21;
         DisabledCover.gameObject.SetActive(false);
     }
-    int temp;
+    int bacteriaCount;
     bool hadVoice;
     public void OnPointerDown(PointerEventData eventData)
     {
-        // TryGetValue leaves temp at 0 when no bacteria entry exists, so the lens will not zoom.
-        SpawnManager.Instance.SpawnedDesease.TryGetValue(Disease.Bacteries, out temp);
-        if (!isZommed && State.State != InstrumentsStates.Disabled && temp != 0)
+        // TryGetValue leaves bacteriaCount at 0 when no bacteria entry exists, so the lens will not
+        // zoom.
+        SpawnManager.Instance.SpawnedDesease.TryGetValue(Disease.Bacteries, out bacteriaCount);
+        if (!isZommed && State.State != InstrumentsStates.Disabled && bacteriaCount != 0)
         {
             isZommed = true;
             SetTreatPosition();

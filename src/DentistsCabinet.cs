@@ -62,25 +62,25 @@ public class DentistsCabinet : MonoBehaviour
         // Tooths, so the spawn methods can use one index for the tooth and its effect.
         foreach (Tooth item in Tooths)
         {
-            GameObject PartObject = (GameObject)Instantiate(Backlight);
-            PartObject.SetActive(false);
-            PartObject.transform.SetParent(ParticlesContainer);
-            CariesParticlesPull.Add(PartObject);
+            GameObject backlightCopy = (GameObject)Instantiate(Backlight);
+            backlightCopy.SetActive(false);
+            backlightCopy.transform.SetParent(ParticlesContainer);
+            CariesParticlesPull.Add(backlightCopy);
 
-            PartObject = (GameObject)Instantiate(Backlight);
-            PartObject.SetActive(false);
-            PartObject.transform.SetParent(ParticlesContainer);
-            GarbageParticlesPull.Add(PartObject);
+            backlightCopy = (GameObject)Instantiate(Backlight);
+            backlightCopy.SetActive(false);
+            backlightCopy.transform.SetParent(ParticlesContainer);
+            GarbageParticlesPull.Add(backlightCopy);
 
-            PartObject = (GameObject)Instantiate(Backlight);
-            PartObject.SetActive(false);
-            PartObject.transform.SetParent(ParticlesContainer);
-            GymParticlesPull.Add(PartObject);
+            backlightCopy = (GameObject)Instantiate(Backlight);
+            backlightCopy.SetActive(false);
+            backlightCopy.transform.SetParent(ParticlesContainer);
+            GymParticlesPull.Add(backlightCopy);
 
-            PartObject = (GameObject)Instantiate(Backlight);
-            PartObject.SetActive(false);
-            PartObject.transform.SetParent(ParticlesContainer);
-            SealParticlesPull.Add(PartObject);
+            backlightCopy = (GameObject)Instantiate(Backlight);
+            backlightCopy.SetActive(false);
+            backlightCopy.transform.SetParent(ParticlesContainer);
+            SealParticlesPull.Add(backlightCopy);
         }
 
         CariesBacklights = new Dictionary<int, Transform>();
@@ -302,7 +302,7 @@ public class DentistsCabinet : MonoBehaviour
     /// </summary>
     public void SpawnBroken(params int[] toothsIndexes)
     {
-        int lastImplantIndex = 0;
+        int lastPartIndex = 0;
 
         for (int i = 0; i< toothsIndexes.Length; i++)
         {
@@ -310,13 +310,13 @@ public class DentistsCabinet : MonoBehaviour
 
             SpawnManager.Instance.AddDeseaseInList(Disease.Partless);
 
-            lastImplantIndex = i;
+            lastPartIndex = i;
         }
 
         if (toothsIndexes.Length < 5)
         {
-            lastImplantIndex++;
-            for (int i = lastImplantIndex; i < 5; i++)
+            lastPartIndex++;
+            for (int i = lastPartIndex; i < 5; i++)
             {
                 int randomToothIndex = 0;
                 randomToothIndex = Random.Range(0, Tooths.Count);

@@ -88,7 +88,7 @@ public class DentistsCabinetFirst : MonoBehaviour
 
     private void GetDeseasesList()
     {
-        Dictionary<Disease, int> a = (Dictionary<Disease, int>)BufferManager.GetVar(BufferManager.Vars.Deseases);
+        Dictionary<Disease, int> diseaseCounts = (Dictionary<Disease, int>)BufferManager.GetVar(BufferManager.Vars.Deseases);
     }
 
     #region Price
@@ -158,44 +158,44 @@ public class DentistsCabinetFirst : MonoBehaviour
 
     public float SayAdvice()
     {
-        // The int overload of Range excludes the maximum, so k is 0 to 5 and matches the six
-        // cases. f therefore never stays 0.
-        int k = UnityEngine.Random.Range(0, 6);
-        float f = 0;
-        switch (k)
+        // The int overload of Range excludes the maximum, so adviceIndex is 0 to 5 and matches
+        // the six cases. adviceLength therefore never stays 0.
+        int adviceIndex = UnityEngine.Random.Range(0, 6);
+        float adviceLength = 0;
+        switch (adviceIndex)
         {
             case 0:
                 PlaySound("hp-27");
-                f = AudioController.GetSoundLength("hp-27");
+                adviceLength = AudioController.GetSoundLength("hp-27");
                 break;
 
             case 1:
                 PlaySound("hp-28");
-                f = AudioController.GetSoundLength("hp-28");
+                adviceLength = AudioController.GetSoundLength("hp-28");
                 break;
 
             case 2:
                 PlaySound("hp-29");
-                f = AudioController.GetSoundLength("hp-29");
+                adviceLength = AudioController.GetSoundLength("hp-29");
                 break;
 
             case 3:
                 PlaySound("hp-30");
-                f = AudioController.GetSoundLength("hp-30");
+                adviceLength = AudioController.GetSoundLength("hp-30");
                 break;
 
             case 4:
                 PlaySound("hp-31");
-                f = AudioController.GetSoundLength("hp-31");
+                adviceLength = AudioController.GetSoundLength("hp-31");
                 break;
 
 
             case 5:
                 PlaySound("hp-32");
-                f = AudioController.GetSoundLength("hp-32");
+                adviceLength = AudioController.GetSoundLength("hp-32");
                 break;
         }
-        return f;
+        return adviceLength;
     }
 
     #endregion

@@ -38,16 +38,16 @@ public class LangButton : MonoBehaviour {
 			
 			if (lang_array [i] != null) {
 				
-				Languages.Language type = (Languages.Language)Enum.Parse (
+				Languages.Language lang = (Languages.Language)Enum.Parse (
 					                          typeof(Languages.Language),
 					                          lang_array [i].name
 				                          );
 				
 				// For duplicate languages the first sprite in the array wins.
-				if (!lang_icons.ContainsKey (type))
-					lang_icons.Add (type, i);
+				if (!lang_icons.ContainsKey (lang))
+					lang_icons.Add (lang, i);
 				else
-					Debug.Log ("Key duplicate " + type.ToString () + " icon name : " + lang_array [i].name);
+					Debug.Log ("Key duplicate " + lang.ToString () + " icon name : " + lang_array [i].name);
 				
 			}
 			

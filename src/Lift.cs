@@ -27,10 +27,10 @@ public class Lift : MonoBehaviour
         Shadow.enabled = false;
         Peppa.GetComponent<PeppasControllerCorridor>().SetLineLayer(4);
         StartCoroutine(Lifting());
-        Startt();
+        ShakeCamera();
         AudioController.SetMusicVolume(0.4f);
     }
-    void Startt()
+    void ShakeCamera()
     {
         // A one-second vertical jitter of 0.02 units with zero randomness, running alongside the
         // ride.

@@ -42,9 +42,9 @@ public class LightHead : MonoBehaviour
     /// </summary>
     private void EndCheck()
     {
-        int tooth = SpawnManager.Instance.GetDiseaseCount(Disease.Caries);
-        int vizir = SpawnManager.Instance.GetDiseaseCount(Disease.Partless);
-        if (tooth <= 0 && vizir <= 0)
+        int cariesCount = SpawnManager.Instance.GetDiseaseCount(Disease.Caries);
+        int partlessCount = SpawnManager.Instance.GetDiseaseCount(Disease.Partless);
+        if (cariesCount <= 0 && partlessCount <= 0)
         {
             SpawnManager.Instance.HideMinigameNapkin();
         }

@@ -10,7 +10,7 @@ public class MovableObject : MonoBehaviour, IEventSystemHandler, IBeginDragHandl
 	/// <summary>
 	/// Static, so the drag sound plays only on the first drag of any movable object in the session.
 	/// </summary>
-	private static bool canSound;
+	private static bool soundPlayed;
 
 	private bool canMove;
 	
@@ -45,9 +45,9 @@ public class MovableObject : MonoBehaviour, IEventSystemHandler, IBeginDragHandl
 			return;
 		}
 
-		if (!canSound)
+		if (!soundPlayed)
 		{
-			canSound = true;
+			soundPlayed = true;
 			AudioController.ReleaseSounds();
 			AudioController.PlaySound("hp-15");
 		}

@@ -8,27 +8,26 @@ public class NippersHead : MonoBehaviour
 
     public bool IsOnTooth;
 
-    private string s;
+    private string tagPrefix;
 
     private void OnTriggerEnter2D(Collider2D coll)
     {
         // The tag is expected as "Tooth_N"; a shorter tag is compared whole.
-        s = coll.tag.Substring(0, System.Math.Min(5, coll.tag.Length));
-        if (coll.gameObject.layer == 25 && s == "Tooth" && !IsOnTooth && coll.GetComponent<Tooth>().IsBlack)
+        tagPrefix = coll.tag.Substring(0, System.Math.Min(5, coll.tag.Length));
+        if (coll.gameObject.layer == 25 && tagPrefix == "Tooth" && !IsOnTooth && coll.GetComponent<Tooth>().IsBlack)
         {
             if (!coll.GetComponent<Tooth>().ISBadGum)
             {
-                Nippers n = GetComponentInParent<Nippers>();
-                s = coll.tag.Substring(6);
-                int toothIndex = System.Convert.ToInt32(s);
+                Nippers nippers = GetComponentInParent<Nippers>();
+                int toothIndex = System.Convert.ToInt32(coll.tag.Substring(6));
                 // Teeth above 11 are refused from the upper zone and teeth up to 11 from the
                 // lower, so each zone reaches only its own row.
-                if ((toothIndex > 11 && n.IsInUpPlayZone) || (toothIndex < 12 && !n.IsInUpPlayZone))
+                if ((toothIndex > 11 && nippers.IsInUpPlayZone) || (toothIndex < 12 && !nippers.IsInUpPlayZone))
                 {
                     return;
                 }
                 // Pointer position is recorded to measure the pull from here.
-                n.startPointerPos = Input.mousePosition;
+                nippers.startPointerPos = Input.mousePosition;
                 IsOnTooth = true;
                 Parent.StateController.State = InstrumentsStates.Treating;
 

@@ -91,7 +91,7 @@ public class PeppasController : MonoBehaviour
     }
 
 
-    private void SwitchLevelDontBut()
+    private void SwitchLevelNotBought()
     {
         // The int upper bound is exclusive, so rnd is always 0 and only the buy panel is shown;
         // case 1 is never reached.
@@ -130,7 +130,7 @@ public class PeppasController : MonoBehaviour
             }
             else
             {
-                SwitchLevelDontBut();
+                SwitchLevelNotBought();
             }   
         }
     }

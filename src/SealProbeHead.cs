@@ -40,16 +40,16 @@ public class SealProbeHead : MonoBehaviour
 			other.GetComponent<SealState>().CanLight = true;
 			// The tooth index is read from the grandparent's name after its first two characters,
 			// e.g. a name ending in "12" gives 12; other names make int.Parse throw.
-			int num = int.Parse(other.transform.parent.parent.name.Substring(2));
-			SpawnManager.Instance.RemoveSeal(num);
+			int toothIndex = int.Parse(other.transform.parent.parent.name.Substring(2));
+			SpawnManager.Instance.RemoveSeal(toothIndex);
 			this.HaveMaterial = false;
 			this.Material.enabled = false;
 			other.GetComponent<SpriteRenderer>().sprite = this.Sealed;
 			other.GetComponent<SpriteRenderer>().color = Color.white;
 			// The index also selects the particle pool entry, so the pool must cover every tooth
 			// number.
-			DentistsCabinet.Instance.SealParticlesPull[num].transform.position = other.transform.position;
-			DentistsCabinet.Instance.SealParticlesPull[num].SetActive(true);
+			DentistsCabinet.Instance.SealParticlesPull[toothIndex].transform.position = other.transform.position;
+			DentistsCabinet.Instance.SealParticlesPull[toothIndex].SetActive(true);
 		}
 	}
 }

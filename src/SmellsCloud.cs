@@ -18,7 +18,7 @@ public class SmellsCloud : MonoBehaviour
 
     public Vector3[] StartPositions;
 
-    float temp = 50f;
+    float emissionRate = 50f;
 
     void Awake()
     {
@@ -97,10 +97,10 @@ public class SmellsCloud : MonoBehaviour
         if (isUnderTreating)
         {
             // Emission starts at 50 and drops 6.5 per second, so clearing takes about (50-30)/6.5
-            // ≈ 3.1 s of continuous contact. temp is never restored, so the progress carries over
-            // between contacts.
-            temp -= Time.deltaTime * 6.5f;
-            particles.SetEmissionRate(temp);
+            // ≈ 3.1 s of continuous contact. emissionRate is never restored, so the progress carries
+            // over between contacts.
+            emissionRate -= Time.deltaTime * 6.5f;
+            particles.SetEmissionRate(emissionRate);
 
             if (particles.emission.rate.constantMax < 30f)
             {

@@ -327,9 +327,9 @@ public class SpawnManager : MonoBehaviour
 	}
 	public void Level_n1()
 	{
-		foreach (var pair in this.Bacteriums)
+		foreach (var bacterium in this.Bacteriums)
 		{
-			pair.Init();
+			bacterium.Init();
 		}
 
 		this.nonCariesMode = true;
@@ -427,9 +427,9 @@ public class SpawnManager : MonoBehaviour
 
 	public void Level_n3()
 	{
-		foreach (var pair in this.Bacteriums)
+		foreach (var bacterium in this.Bacteriums)
 		{
-			pair.Init();
+			bacterium.Init();
 		}
 
 		cloud1.Init();
@@ -531,9 +531,9 @@ public class SpawnManager : MonoBehaviour
 
 	public void Level_n4()
 	{
-		foreach (var pair in this.Bacteriums)
+		foreach (var bacterium in this.Bacteriums)
 		{
-			pair.Init();
+			bacterium.Init();
 		}
 
 		cloud1.Init();
@@ -643,9 +643,9 @@ public class SpawnManager : MonoBehaviour
 
 	public void Level_n5()
 	{
-		foreach (var pair in this.Bacteriums)
+		foreach (var bacterium in this.Bacteriums)
 		{
-			pair.Init();
+			bacterium.Init();
 		}
 
 		cloud1.Init();
@@ -751,9 +751,9 @@ public class SpawnManager : MonoBehaviour
 	}
 	public void Level_n6()
 	{
-		foreach (var pair in this.Bacteriums)
+		foreach (var bacterium in this.Bacteriums)
 		{
-			pair.Init();
+			bacterium.Init();
 		}
 
 		cloud1.Init();
@@ -1379,11 +1379,11 @@ public class SpawnManager : MonoBehaviour
 
 	public void ShowBlackTooth()
 	{
-		foreach (var pair in this.MainManager.Tooths)
+		foreach (var tooth in this.MainManager.Tooths)
 		{
-			if (pair.IsBlack)
+			if (tooth.IsBlack)
 			{
-				pair.Indicate();
+				tooth.Indicate();
 			}
 		}
 	}

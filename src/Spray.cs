@@ -41,7 +41,7 @@ public class Spray : MonoBehaviour, IEventSystemHandler, IBeginDragHandler, IDra
 	[HideInInspector]
 	public Vector2 currentPointerPos;
 	private Spray.Direction direction = Spray.Direction.None;
-	private float test;
+	private float dragTime;
 	private float dragDistance;
 	private bool haveToReturn;
 	private bool onRoad;
@@ -71,7 +71,7 @@ public class Spray : MonoBehaviour, IEventSystemHandler, IBeginDragHandler, IDra
 		if (!this.haveToReturn)
 		{
 			// Drag time counter; OnDrag returns a disabled spray once it passes 0.7 s.
-			this.test += Time.deltaTime;
+			this.dragTime += Time.deltaTime;
 		}
 	}
 
@@ -117,7 +117,7 @@ public class Spray : MonoBehaviour, IEventSystemHandler, IBeginDragHandler, IDra
 		this.particles.localPosition = new Vector3(2.66f, this.particles.localPosition.y, this.particles.localPosition.z);
 		this.particles.GetComponent<ParticleSystem>().Play();
 		this.haveToReturn = false;
-		this.test = 0f;
+		this.dragTime = 0f;
 		this.Shadow.enabled = false;
 		this.Shadow2.enabled = false;
 		if (CameraAspectBehaviour.Aspect == Aspects.iPad)
@@ -155,7 +155,7 @@ public class Spray : MonoBehaviour, IEventSystemHandler, IBeginDragHandler, IDra
 				{
 					return;
 				}
-				if (this.test > 0.7f)
+				if (this.dragTime > 0.7f)
 				{
 					this.haveToReturn = true;
 					this.Back();

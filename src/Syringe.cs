@@ -75,8 +75,8 @@ public class Syringe : BaseInstrument, IPointerDownHandler, IEventSystemHandler
 			{
 				// The tooth index comes from the grandparent name after two characters, as in the
 				// probe.
-				int num = int.Parse(this.Head.target.transform.parent.parent.name.Substring(2));
-				SpawnManager.Instance.RemoveGym(num);
+				int toothIndex = int.Parse(this.Head.target.transform.parent.parent.name.Substring(2));
+				SpawnManager.Instance.RemoveGym(toothIndex);
 				this.Head.target.SetActive(false);
 				this.Head.target.transform.parent.GetComponentInParent<Tooth>().ISBadGum = false;
 			}

@@ -42,10 +42,10 @@ public class Tooth : MonoBehaviour
     {
         // Everything after the sixth character of the tag must parse as an int: "Tooth/3" picks
         // implant child 3.
-        int i = int.Parse(gameObject.tag.Substring(6));
+        int implantIndex = int.Parse(gameObject.tag.Substring(6));
         spriteRenderer = GetComponent<SpriteRenderer>();
         Normal = spriteRenderer.sprite;
-        Implant = DentistsCabinet.Instance.ImplantsContainer.GetChild(i);
+        Implant = DentistsCabinet.Instance.ImplantsContainer.GetChild(implantIndex);
     }
 
     public void SetBrokenSprite()
@@ -85,8 +85,8 @@ public class Tooth : MonoBehaviour
     {
         // Everything after the first two characters of the object name must parse as the tooth
         // index.
-        int i = int.Parse(transform.name.Substring(2));
-        SpawnManager.Instance.RemoveToothToZoom(i);
+        int toothIndex = int.Parse(transform.name.Substring(2));
+        SpawnManager.Instance.RemoveToothToZoom(toothIndex);
         SpawnManager.Instance.MoveCameraToNext();
         gameObject.layer = 11;
         Sealed.enabled = false;

@@ -5,9 +5,9 @@ public class ToothbrushHead : MonoBehaviour
 {
 	public ParticleSystem ToothbrushBubbles;
 	public Toothbtrush MainBehaviour;
-	private bool canPlayParticles;
+	private bool areBubblesPlaying;
 	private bool isMoving;
-	private float countdown;
+	private float stillTime;
 	private float dragDistance;
 	private Vector2 firstTouchPosition;
 	private Vector2 lastTouchPosition;
@@ -35,18 +35,18 @@ public class ToothbrushHead : MonoBehaviour
 			if (Mathf.Abs(lastTouchPosition.x - firstTouchPosition.x) > dragDistance || Mathf.Abs(lastTouchPosition.y - firstTouchPosition.y) > dragDistance) 
 			{
 				isMoving = true;
-				countdown = 0;
+				stillTime = 0;
 				firstTouchPosition = Input.mousePosition;
 			}
 			else
 			{
-				countdown += Time.deltaTime;
+				stillTime += Time.deltaTime;
 				// Holding still for more than 0.4 s while bubbles are on stops the bubbles and the
 				// brush sound.
-				if (countdown > 0.4f && canPlayParticles)
+				if (stillTime > 0.4f && areBubblesPlaying)
 				{
 					isMoving = false;
-					canPlayParticles = false;
+					areBubblesPlaying = false;
 					ToothbrushBubbles.Stop();
 					if(AudioController.IsSoundPlaying("toothbrush"))
 					{
@@ -67,16 +67,16 @@ public class ToothbrushHead : MonoBehaviour
     private void OnTriggerStay2D(Collider2D other)
 	{
 	    // Bubbles start only while the brush is being moved over a layer-12 collider and the
-	    // instrument is neither disabled nor at its start state; canPlayParticles keeps this from
+	    // instrument is neither disabled nor at its start state; areBubblesPlaying keeps this from
 	    // restarting every physics step.
 	    if (other.gameObject.layer == 12 && MainBehaviour.StateController.State != InstrumentsStates.Disabled &&
-		    MainBehaviour.StateController.State != InstrumentsStates.AtStart && isMoving && !canPlayParticles)
+		    MainBehaviour.StateController.State != InstrumentsStates.AtStart && isMoving && !areBubblesPlaying)
 		{
 		    if(!AudioController.IsSoundPlaying("toothbrush"))
 		    {
 		        AudioController.PlaySoundLoop("toothbrush");
 		    }
-			canPlayParticles = true;
+			areBubblesPlaying = true;
 			ToothbrushBubbles.Play();
 		}
 	}
@@ -84,9 +84,9 @@ public class ToothbrushHead : MonoBehaviour
 	private void OnTriggerExit2D(Collider2D other)
 	{
 		// Leaving the layer-12 collider stops bubbles and sound only if they were started here.
-		if (other.gameObject.layer == 12 && canPlayParticles)
+		if (other.gameObject.layer == 12 && areBubblesPlaying)
 		{
-			canPlayParticles = false;
+			areBubblesPlaying = false;
 			ToothbrushBubbles.Stop();
 			if(AudioController.IsSoundPlaying("toothbrush"))
 			{

@@ -13,12 +13,12 @@ public class UIController : MonoBehaviour
 
     public bool IsPause;
     public static UIController Instance;
-    Vector3 SettingsPos;
+    Vector3 pauseButtonPosition;
 
     private void Awake()
     {
         // Resting position of the pause button, used by BtnResume to move it back.
-        SettingsPos = PauseButton.GetComponent<RectTransform>().anchoredPosition;
+        pauseButtonPosition = PauseButton.GetComponent<RectTransform>().anchoredPosition;
         Instance = this;
     }
     void Start()
@@ -40,7 +40,7 @@ public class UIController : MonoBehaviour
         ResumeButton.DOAnchorPos(new Vector2(100, 0), 1).SetUpdate(true).SetEase(Ease.InBack);
         MainMenuButton.DOAnchorPos(new Vector2(-100, 0), 1).SetUpdate(true).SetEase(Ease.InBack);
         // The button moves to x = -2 × its resting x, so a resting x of 50 becomes -100.
-        PauseButton.DOAnchorPos(new Vector2(-(SettingsPos.x + SettingsPos.x), SettingsPos.y), .5f).SetUpdate(true);
+        PauseButton.DOAnchorPos(new Vector2(-(pauseButtonPosition.x + pauseButtonPosition.x), pauseButtonPosition.y), .5f).SetUpdate(true);
         IsPause = true;
     }
     public void BtnResume()
@@ -49,7 +49,7 @@ public class UIController : MonoBehaviour
         Time.timeScale = 1;
         ResumeButton.DOAnchorPos(new Vector2(470, 0), 1).SetUpdate(true);
         MainMenuButton.DOAnchorPos(new Vector2(-470, 0), 1).SetUpdate(true);
-        PauseButton.DOAnchorPos(SettingsPos, .5f).SetUpdate(true);
+        PauseButton.DOAnchorPos(pauseButtonPosition, .5f).SetUpdate(true);
         IsPause = false;
     }
     public void BtnRestart()
