@@ -54,10 +54,10 @@ public class Bacterium : MonoBehaviour, IPointerClickHandler {
             currentTarget = GetNewPosition();
         }
 
-        Vector3 dir = (Vector3)(currentTarget - rigidBody.position).normalized;
+        Vector2 dir = (currentTarget - rigidBody.position).normalized;
         // Normalising the direction keeps the step at Speed times the fixed timestep whatever the
         // distance.
-        rigidBody.MovePosition(rigidBody.position + (Vector2)dir * (Speed * Time.fixedDeltaTime));
+        rigidBody.MovePosition(rigidBody.position + dir * (Speed * Time.fixedDeltaTime));
     }
 
     void OnCollisionEnter2D(Collision2D collision2D)

@@ -8,7 +8,7 @@ public class BrushTreater : MonoBehaviour
 	{
 		// Only colliders on layer 11 that carry a Tooth are whitened, and only while the
 		// instrument is enabled.
-		if(other.gameObject.layer == 11 && MainBehaviour.State != InstrumentsStates.Disabled && (bool)other.GetComponent<Tooth>())
+		if(other.gameObject.layer == 11 && MainBehaviour.State != InstrumentsStates.Disabled && other.GetComponent<Tooth>())
 		{
             other.GetComponent<Tooth>().SetWhite();
 		}

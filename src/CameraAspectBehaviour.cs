@@ -165,12 +165,9 @@ public class CameraAspectBehaviour : MonoBehaviour
 
     void Rescaling(List<GR_Alignment> items, float value)
     {
-        Vector3 rescale = new Vector3();
-
         foreach (GR_Alignment item in items)
         {
-            rescale.Set(value, value, value);
-            item.transform.localScale = rescale;
+            item.transform.localScale = new Vector3(value, value, value);
         }
     }
 
@@ -181,9 +178,6 @@ public class CameraAspectBehaviour : MonoBehaviour
 
     void RescalingOne(GR_Alignment item, float value)
     {
-        Vector3 rescale = new Vector3();
-
-        rescale.Set(value, value, value);
-        item.transform.localScale = rescale;
+        item.transform.localScale = new Vector3(value, value, value);
     }
 }

@@ -320,8 +320,7 @@ public class Corridor : MonoBehaviour
         if (isLoose) return;
         foreach (var item in obstaclesActive)
         {
-            var script = item.GetComponent<Obstacle>();
-            script.SetRelativeSpeed();
+            item.GetComponent<Obstacle>().SetRelativeSpeed();
         }
         foreach (var item in staticObstaclesActive)
         {
@@ -330,8 +329,7 @@ public class Corridor : MonoBehaviour
             {
                 break;
             }
-            var script = item.GetComponent<StaticObstacle>();
-            script.AllowMoving();
+            item.GetComponent<StaticObstacle>().AllowMoving();
         }
         IsRelativeSpeed = true;
     }
@@ -340,13 +338,11 @@ public class Corridor : MonoBehaviour
     {
         foreach (var item in obstaclesActive)
         {
-            var script = item.GetComponent<Obstacle>();
-            script.SetNonRelativeSpeed();
+            item.GetComponent<Obstacle>().SetNonRelativeSpeed();
         }
         foreach (var item in staticObstaclesActive)
         {
-            var script = item.GetComponent<StaticObstacle>();
-            script.StopMoving();
+            item.GetComponent<StaticObstacle>().StopMoving();
         }
         IsRelativeSpeed = false;
     }
@@ -355,8 +351,7 @@ public class Corridor : MonoBehaviour
     {
         foreach (Transform item in StaticObstaclesContainer)
         {
-            var script = item.GetComponent<StaticObstacle>();
-            script.StopMoving();
+            item.GetComponent<StaticObstacle>().StopMoving();
         }
     }
 

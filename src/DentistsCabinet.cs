@@ -62,22 +62,22 @@ public class DentistsCabinet : MonoBehaviour
         // Tooths, so the spawn methods can use one index for the tooth and its effect.
         foreach (Tooth item in Tooths)
         {
-            GameObject backlightCopy = (GameObject)Instantiate(Backlight);
+            GameObject backlightCopy = Instantiate(Backlight);
             backlightCopy.SetActive(false);
             backlightCopy.transform.SetParent(ParticlesContainer);
             CariesParticlesPull.Add(backlightCopy);
 
-            backlightCopy = (GameObject)Instantiate(Backlight);
+            backlightCopy = Instantiate(Backlight);
             backlightCopy.SetActive(false);
             backlightCopy.transform.SetParent(ParticlesContainer);
             GarbageParticlesPull.Add(backlightCopy);
 
-            backlightCopy = (GameObject)Instantiate(Backlight);
+            backlightCopy = Instantiate(Backlight);
             backlightCopy.SetActive(false);
             backlightCopy.transform.SetParent(ParticlesContainer);
             GymParticlesPull.Add(backlightCopy);
 
-            backlightCopy = (GameObject)Instantiate(Backlight);
+            backlightCopy = Instantiate(Backlight);
             backlightCopy.SetActive(false);
             backlightCopy.transform.SetParent(ParticlesContainer);
             SealParticlesPull.Add(backlightCopy);
@@ -222,8 +222,7 @@ public class DentistsCabinet : MonoBehaviour
     public void SpawnBlack(params int[] toothsIndexes)
     {
         int lastImplantIndex = 0;
-        List<int> randomLastImplantIndexes = new List<int>();
-        randomLastImplantIndexes = toothsIndexes.ToList();
+        List<int> randomLastImplantIndexes = toothsIndexes.ToList();
 
         for (int i = 0; i < toothsIndexes.Length; i++)
         {
@@ -239,8 +238,7 @@ public class DentistsCabinet : MonoBehaviour
             lastImplantIndex++;
             for (int i = lastImplantIndex; i < 5; i++)
             {
-                int randomToothIndex = 0;
-                randomToothIndex = Random.Range(0, Tooths.Count);
+                int randomToothIndex = Random.Range(0, Tooths.Count);
                 
                 // A random pick that lands on a listed tooth, or on one already picked, leaves that
                 // slot empty instead of retrying.
@@ -318,10 +316,9 @@ public class DentistsCabinet : MonoBehaviour
             lastPartIndex++;
             for (int i = lastPartIndex; i < 5; i++)
             {
-                int randomToothIndex = 0;
-                randomToothIndex = Random.Range(0, Tooths.Count);
+                int randomToothIndex = Random.Range(0, Tooths.Count);
                 
-                GameObject toothPart = (GameObject)Instantiate(Tooths[randomToothIndex].PartPrefab);
+                GameObject toothPart = Instantiate(Tooths[randomToothIndex].PartPrefab);
                 toothPart.name = "Part";
                 toothPart.SetActive(true);
                 toothPart.transform.SetParent(ToothsPartsPositions[i], true);
@@ -338,7 +335,7 @@ public class DentistsCabinet : MonoBehaviour
 
     void SetBroken(int toothIndex,int positionIndex)
     {
-        GameObject toothPart = (GameObject)Instantiate(Tooths[toothIndex].PartPrefab);
+        GameObject toothPart = Instantiate(Tooths[toothIndex].PartPrefab);
         toothPart.name = "Part";
         toothPart.SetActive(true);
         Tooths[toothIndex].SetBrokenSprite();

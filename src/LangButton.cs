@@ -83,9 +83,7 @@ public class LangButton : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		
-		Languages.Language currentLang = Languages.GetLanguage ();
-		
-		SetSprite (currentLang);
+		SetSprite (Languages.GetLanguage ());
 		
 	}
 }

@@ -71,11 +71,7 @@ public class LikeButton : MonoBehaviour {
 	
 	private int GetPlatform()
 	{
-		int platform = 0;
-		
-		platform = 0;
-		
-		return platform;
+		return 0;
 	}
 	
 	

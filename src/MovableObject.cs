@@ -87,7 +87,7 @@ public class MovableObject : MonoBehaviour, IEventSystemHandler, IBeginDragHandl
 			shadow.SetActive(true);
 			canMove = true;
 		});
-		transform.DOScale((0.4f) * transform.localScale, 1f);
+		transform.DOScale(0.4f * transform.localScale, 1f);
 	}
 
 	private void OnMovingEnd()

@@ -34,13 +34,10 @@ public class Nippers : BaseInstrument
         DisabledCover.gameObject.SetActive(false);
     }
     /// <summary>
-    /// Greys out the nippers when no black teeth remain; the dictionary lookup result is not used
-    /// for this.
+    /// Greys out the nippers when no black teeth remain.
     /// </summary>
     public override void ShowDisabledCover()
     {
-        int count = 0;
-        SpawnManager.Instance.SpawnedDesease.TryGetValue(Disease.Black, out count);
         if (SpawnManager.Instance.BlackToothsCount == 0)
         {
             gameObject.layer = 0;

@@ -31,11 +31,7 @@ public static class ProgressManager
     }
     public static void SetLevel(int level)
     {
-        // With no stored key or with one, the requested level is stored.
-        if (!PlayerPrefs.HasKey("Level"))
-            PlayerPrefs.SetInt("Level", level);
-        else
-            PlayerPrefs.SetInt("Level", level);
+        PlayerPrefs.SetInt("Level", level);
         Save();
     }
 }

@@ -129,7 +129,7 @@ public class SlidingPanel : MonoBehaviour {
 		else if (active_item == children.Length - 1)
 			f_pos = 0;
 		else
-			f_pos = 1 - ( ((float)active_item) / children.Length );
+			f_pos = 1 - (float)active_item / children.Length;
 
 		return f_pos;
 

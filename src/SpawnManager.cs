@@ -231,8 +231,6 @@ public class SpawnManager : MonoBehaviour
 		// The dictionary is copied before it is handed to the buffer, so later Add or Remove calls
 		// on SpawnedDesease do not change what was stored.
 		var SpawnedDeseaseCopy = new Dictionary<Disease, int>(this.SpawnedDesease);
-		int temp = 0;
-		SpawnedDeseaseCopy.TryGetValue(Disease.Partless, out temp);
 		BufferManager.SetVar(BufferManager.Vars.Deseases, SpawnedDeseaseCopy);
 
 		// Update does nothing until the level content exists. This stops the zero disease tally in
@@ -1092,7 +1090,7 @@ public class SpawnManager : MonoBehaviour
 
 		for (var i = 0; i < BracketsNapkins.Count; i++)
 		{
-			(BracketsNapkins[i]).DOMove((BracketsNapkins[i]).GetComponent<GR_Alignment>().GetAlignedPosition(), 2.5f).SetEase(Ease.OutCirc);
+			BracketsNapkins[i].DOMove(BracketsNapkins[i].GetComponent<GR_Alignment>().GetAlignedPosition(), 2.5f).SetEase(Ease.OutCirc);
 		}
 
 		DOVirtual.DelayedCall(2.5f, () =>
@@ -1108,7 +1106,7 @@ public class SpawnManager : MonoBehaviour
 	{
 		for (var i = 0; i < BracketsNapkins.Count; i++)
 		{
-			(BracketsNapkins[i]).DOMove((BracketsNapkins[i]).GetComponent<GR_Alignment>().StartPosition, 2.5f).SetEase(Ease.OutCirc);
+			BracketsNapkins[i].DOMove(BracketsNapkins[i].GetComponent<GR_Alignment>().StartPosition, 2.5f).SetEase(Ease.OutCirc);
 		}
 	}
 

@@ -59,7 +59,7 @@ public class Spray : MonoBehaviour, IEventSystemHandler, IBeginDragHandler, IDra
 	{
 		this.startPosition = base.transform.localPosition;
 		// Computed once in Awake from the screen height, e.g. 1080 * 0.05 = 54 px.
-		this.dragDistance = (float)Screen.height * this.dragMultiplier;
+		this.dragDistance = Screen.height * this.dragMultiplier;
 	}
 
 	private void Update()
@@ -129,12 +129,10 @@ public class Spray : MonoBehaviour, IEventSystemHandler, IBeginDragHandler, IDra
 			base.transform.localScale = this.MovingScale * Vector3.one;
 		}
 		base.transform.localRotation = Quaternion.Euler(0f, 0f, (CameraAspectBehaviour.Aspect == Aspects.iPad) ? this.MovingRotationIPad : this.MovingRotation);
-		SpriteRenderer[] drawers = this.Drawers;
-		for (int i = 0; i < drawers.Length; i++)
+		for (int i = 0; i < this.Drawers.Length; i++)
 		{
-			SpriteRenderer spriteRenderer = drawers[i];
 			// Raised by 10 while held; Back lowers by 10, so each drag must end with a Back.
-			spriteRenderer.sortingOrder += 10;
+			this.Drawers[i].sortingOrder += 10;
 		}
 		this.screenPoint = Camera.main.WorldToScreenPoint(base.transform.position);
 		// The grab offset keeps the spray from jumping so its pivot sits under the pointer.
@@ -220,11 +218,9 @@ public class Spray : MonoBehaviour, IEventSystemHandler, IBeginDragHandler, IDra
 			this.SecondSpray.GetComponent<BoxCollider2D>().enabled = true;
 			this.Shadow.enabled = true;
 			this.Shadow2.enabled = true;
-			SpriteRenderer[] drawers = this.Drawers;
-			for (int i = 0; i < drawers.Length; i++)
+			for (int i = 0; i < this.Drawers.Length; i++)
 			{
-				SpriteRenderer spriteRenderer = drawers[i];
-				spriteRenderer.sortingOrder -= 10;
+				this.Drawers[i].sortingOrder -= 10;
 			}
 			this.onRoad = false;
 			// The enabler is reset only after this spray is back.

@@ -53,7 +53,7 @@ public class Syringe : BaseInstrument, IPointerDownHandler, IEventSystemHandler
 			AudioController.PlaySound("Ykol");
 			this.Piston.InjectionStart(2f);
 			// 2.01 s, just past the 2 s piston stroke, so completion follows the animation.
-			DOVirtual.DelayedCall(2.01f, new TweenCallback(this.Completed), true);
+			DOVirtual.DelayedCall(2.01f, this.Completed, true);
 		}
 	}
 

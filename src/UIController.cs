@@ -18,7 +18,7 @@ public class UIController : MonoBehaviour
     private void Awake()
     {
         // Resting position of the pause button, used by BtnResume to move it back.
-        pauseButtonPosition = PauseButton.GetComponent<RectTransform>().anchoredPosition;
+        pauseButtonPosition = PauseButton.anchoredPosition;
         Instance = this;
     }
     void Start()
