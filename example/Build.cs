@@ -88,8 +88,8 @@ public static class Build
 	{
 		var clip = new AnimationClip(parameter, length, Array.ConvertAll(events, e =>
 		{
-			var at = e.Split('@');
-			return new AnimationEvent(at[0], at.Length > 1 ? float.Parse(at[1], System.Globalization.CultureInfo.InvariantCulture) : length);
+			var parts = e.Split('@');
+			return new AnimationEvent(parts[0], parts.Length > 1 ? float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture) : length);
 		}));
 		animator.AddClip(parameter, clip);
 		return clip;

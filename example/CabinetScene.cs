@@ -39,8 +39,8 @@ public static class CabinetScene
 		rang.rangWindow = (RectTransform)B.UI("RangWindow", rang.transform).transform;
 		rang.rangBarFilling = B.UI("RangBar", rang.rangWindow).AddComponent<Image>();
 		rang.rangMain = B.UI("RangMain", rang.rangWindow).AddComponent<Image>();
-		var field = typeof(RangChange);
+		var type = typeof(RangChange);
 		for (int i = 1; i <= 8; i++)
-			field.GetField("rang" + i).SetValue(rang, Sprite.Blank("rang" + i));
+			type.GetField("rang" + i).SetValue(rang, Sprite.Blank("rang" + i));
 	}
 }

@@ -89,7 +89,6 @@ public static class DentistsCabinetScene
 	public static void Build()
 	{
 		var cam = B.Camera();
-		var c = cam.transform;
 		var bars = B.Obj("Background Camera");
 		bars.AddComponent<Camera>();
 		bars.AddComponent<ControllingCameraAspectScript>();
@@ -226,7 +225,7 @@ public static class DentistsCabinetScene
 		// The minigame's trays: inactive, under the camera (it zooms to size 2 on each tooth).
 		var last = new[] { "DrillTray", "GlassTray", "SealProbeTray", "PartsTray", "WaterTray", "LightTray" }.Select((n, i) =>
 		{
-			var t = Tray(n, c, i < 3 ? -5 : 5, 1.2f - 1.2f * (i % 3), i < 3 ? H.left : H.right, 1);
+			var t = Tray(n, cam.transform, i < 3 ? -5 : 5, 1.2f - 1.2f * (i % 3), i < 3 ? H.left : H.right, 1);
 			t.localPosition += Vector3.forward * 10;
 			t.gameObject.SetActive(false);
 			return t;

@@ -10,8 +10,7 @@ public class FinishButton : MonoBehaviour, IPointerClickHandler {
 
     public void OnPointerClick(PointerEventData eventData) {
     
-        // Kills only position tweens on this transform, but also the endless scale pulse started
-        // in Start.
+        // Kills every tween on this transform, the endless scale pulse started in Start included.
         this.transform.DOKill();
 
         // Setting the countdown to 9 seconds ends the wait early; the button then slides back off

@@ -591,7 +591,7 @@ namespace DG.Tweening
 
         public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
         {
-            return DOTween.To(target, () => (Vector3)target.anchoredPosition, v => target.anchoredPosition = v,
+            return DOTween.To(target, () => target.anchoredPosition, v => target.anchoredPosition = v,
                 endValue, duration);
         }
 

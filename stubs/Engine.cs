@@ -100,7 +100,7 @@ namespace UnityEngine
 					Call(b, "Start");
 				}
 			ForEachLive(b => b.started, "Update");
-			Resume(c => c.waitFor is WaitForSeconds w ? Time.time >= c.due - 1e-4f
+			Resume(c => c.waitFor is WaitForSeconds ? Time.time >= c.due - 1e-4f
 				: c.waitFor is Coroutine other ? other.done
 				: !(c.waitFor is WaitForEndOfFrame) && frame > c.waitFrame);
 			RunInvokes();

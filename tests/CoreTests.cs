@@ -1,4 +1,4 @@
-// Issue 2's jobs, through the engine stand-in's own frame loop: level progress, the ads hub, delayed calls, a message
+// Through the engine stand-in's own frame loop: level progress, the ads hub, delayed calls, a message
 // on screen and particle effects that end; and an animator's bool set on enable (AnimatorStart, in no scene).
 using System;
 using System.Collections.Generic;
