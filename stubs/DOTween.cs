@@ -34,7 +34,6 @@ namespace DG.Tweening
         internal int loops = 1;
         internal LoopType loopType = LoopType.Restart;
         internal Ease ease = Ease.OutQuad;
-        internal bool isRelative;
         internal bool unscaled;
         internal TweenCallback onComplete, onUpdate;
         internal TweenCallback<int> onWaypointChange;
@@ -273,18 +272,16 @@ namespace DG.Tweening
             shakeRandom = new System.Random(1);
         }
 
-        /// <summary>A tween of one value between its start (taken at startup) and end, or start + end if relative.</summary>
+        /// <summary>A tween of one value between its start (taken at startup) and end.</summary>
         internal static Tweener To<T>(object target, Func<T> get, Action<T> set, T end, float duration,
-            Func<T, T, float, T> lerp, Func<T, T, T> add, Func<T, T, T> fixEnd = null)
+            Func<T, T, float, T> lerp, Func<T, T, T> fixEnd = null)
         {
             Tweener tween = new Tweener(target, duration);
             T from = default(T), to = end;
             tween.startup = () =>
             {
                 from = get();
-                to = tween.isRelative ? add(from, end) : end;
-                if (fixEnd != null)
-                    to = fixEnd(from, to);
+                to = fixEnd != null ? fixEnd(from, end) : end;
             };
             tween.apply = e => set(lerp(from, to, e));
             return Add(tween);
@@ -292,14 +289,14 @@ namespace DG.Tweening
 
         internal static Tweener To(object target, Func<float> get, Action<float> set, float end, float duration)
         {
-            return To(target, get, set, end, duration, (a, b, e) => a + (b - a) * e, (a, b) => a + b);
+            return To(target, get, set, end, duration, (a, b, e) => a + (b - a) * e);
         }
 
         internal static Tweener To(object target, Func<Vector3> get, Action<Vector3> set, Vector3 end, float duration,
             Func<Vector3, Vector3, Vector3> fixEnd = null)
         {
             return To(target, get, set, end, duration,
-                (a, b, e) => a + (b - a) * e, (a, b) => a + b, fixEnd);
+                (a, b, e) => a + (b - a) * e, fixEnd);
         }
 
         /// <summary>RotateMode.Fast: each Euler angle turns the short way round.</summary>
@@ -332,9 +329,8 @@ namespace DG.Tweening
                 distances.Add(0f);
                 foreach (Vector3 wp in waypoints ?? new Vector3[0])
                 {
-                    Vector3 p = tween.isRelative ? wp + points[0] : wp;
-                    distances.Add(distances[distances.Count - 1] + Vector3.Distance(points[points.Count - 1], p));
-                    points.Add(p);
+                    distances.Add(distances[distances.Count - 1] + Vector3.Distance(points[points.Count - 1], wp));
+                    points.Add(wp);
                 }
             };
             tween.apply = e =>
@@ -457,8 +453,6 @@ namespace DG.Tweening
         }
 
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
-
-        public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween { t.isRelative = isRelative; return t; }
 
         /// <summary>isIndependentUpdate = play on unscaled time, running while Time.timeScale is 0.</summary>
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.unscaled = isIndependentUpdate; return t; }
