@@ -56,8 +56,8 @@ public class LangButton : MonoBehaviour {
 	
 	void OnEnable()
 	{
-		// Changes while enabled are tracked; a change while disabled is caught up here, and Start
-		// sets the initial icon.
+		// Changes while enabled are tracked, and each enable, the first included, sets the icon of
+		// the current language.
 		Languages.OnLangChange += SetSprite;
 		SetSprite (Languages.GetLanguage ());
 	}
@@ -78,12 +78,5 @@ public class LangButton : MonoBehaviour {
 		else
 			Debug.Log ("No lang icon");
 			
-	}
-
-	// Use this for initialization
-	void Start () {
-		
-		SetSprite (Languages.GetLanguage ());
-		
 	}
 }

@@ -149,11 +149,10 @@ public class RangChange : MonoBehaviour
             PlayerPrefs.SetInt("Rang_" + 7, 7);
         }
 
-        // A full bar saves the XP and plays the rank animation; a target of 0 stops any further
-        // filling.
+        // A full bar plays the rank animation (the cure saved its XP already); a target of 0 stops
+        // any further filling.
         if (fillAmount >= 1)
         {
-            RangXP();
             StartCoroutine(RangAnim());
             fillAmount = 0;
             sizeFilling = 0;
